@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class PrintWrapper {
+	public static void Print (string printText) {
+	}
+}
