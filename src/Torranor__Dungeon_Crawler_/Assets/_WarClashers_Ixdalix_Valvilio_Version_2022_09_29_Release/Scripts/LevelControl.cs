@@ -8,6 +8,7 @@ public class LevelControl : MonoBehaviour
         NULL,
         WAITING_FOR_PLAYER_TO_POINT_ON_POTION_TO_EXPLODE,
         WAITING_FOR_PLAYER_TO_POINT_ON_CARD_TO_SWAP,
+        PLAYER_CANNOT_USE_POWER,
     }
 
     public enum GameState
@@ -17,7 +18,8 @@ public class LevelControl : MonoBehaviour
         INITIALISING,
         WAITING,
         MOVING,
-        GAMEOVER
+        GAMEOVER,
+        NULL
     }
 
     public enum Direction

@@ -1,0 +1,163 @@
+// The stand-in of the game's Unity scene and prefabs, built in code and blank: the objects and components
+// that the scripts look up, with placeholders for the art. Shared by the Player and the tests.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Scene
+{
+    const int placeholderArrayLength = 20; // longer than any index the scripts use
+
+    public static readonly Type[] gameManagerComponents =
+    {
+        typeof(MenuManager), typeof(LevelControl), typeof(Graphics1), typeof(CARDS), typeof(LevelsData),
+        typeof(LogicHelperMethods), typeof(LogicPowers), typeof(LogicNewRoom), typeof(LogicCardChangesAfterMovement),
+        typeof(LogicNewCard_3_3), typeof(LogicNewCard_4_4),
+        typeof(KnightLogicCollision), typeof(MageLogicCollision), typeof(VikingLogicCollision), typeof(AssassinsLogicCollision),
+        typeof(VampireLogicCollision), typeof(CactusLogicCollision), typeof(ThiefLogicCollision), typeof(BlacksmithLogicCollision),
+        typeof(AlchemistLogicCollision),
+        typeof(LogicCheckForThreeCoinsInARow), typeof(POWERS), typeof(Sound), typeof(Achievements),
+        typeof(CheckForUnlocks), typeof(Tutorial), typeof(SwipeControl), typeof(CardDimentions), typeof(CloudSaveLoad),
+        typeof(PlayGameScript), typeof(IAP), typeof(TransltionData), typeof(AudioSource)
+    };
+
+    // the components that only a scene adds, each on a placeholder of its own
+    static readonly Type[] sceneOnlyComponents =
+    {
+        typeof(Version), typeof(SharpText), typeof(ConstantRotation), typeof(SetSortingLayerForMeshRednerer),
+        typeof(ParticleAttractorSpeed), typeof(ParticleAttractorTime), typeof(MoveGamobjectToTarget)
+    };
+
+    public static GameObject gameManager;
+
+    // Empties the engine, then builds the scene and runs its Awake and OnEnable messages, as a scene load does.
+    public static MenuManager Build()
+    {
+        Host.Reset();
+        Graphics1.cardsGameObjectList.Clear(); // the game's statics start anew with the player
+        LevelControl.cardDataInQueToInteract = null;
+        IAP.m_StoreController = null;
+        GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
+
+        Host.BeginPrefab();
+        Host.RegisterPrefab("Prefabs/CardPrefab", BuildCardPrefab());
+        GameObject unlocked = new GameObject("BasicUnlockedPrefab");
+        AddRenderComponents(new GameObject("Text") { transform = { parent = unlocked.transform } });
+        Host.RegisterPrefab("Prefabs/AchievementsAndUnlocks/BasicUnlockedPrefab", unlocked);
+        Host.EndPrefab();
+
+        Host.BeginScene();
+        GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
+        camera.AddComponent<Camera>();
+        camera.AddComponent<Animator>();
+        camera.AddComponent<CameraAspectScript>();
+
+        gameManager = new GameObject("GameManager");
+        foreach (Component component in gameManagerComponents.Select(type => gameManager.AddComponent(type)).ToList())
+        {
+            FillEmptyFields(component, null);
+        }
+        MenuManager menuManager = gameManager.GetComponent<MenuManager>();
+        menuManager.activeScreen = menuManager.mainMenuScreen;
+
+        GameObject transition = menuManager.cameraBlackObjectForTransitions;
+        transition.AddComponent<ScriptToHandleAnimationEvents>();
+        AddClip(transition.GetComponent<Animator>(), "Transition", 0.5f, new[] { (0.25f, "CamerSceneTransitionFinished") });
+        foreach (GameObject text in new[] { menuManager.gameOverPreviousHighScoreText1, menuManager.gameOverPreviousHighScoreText2 })
+        {
+            text.AddComponent<SharpTextOnStart>().textMesh = text.GetComponent<TextMesh>();
+        }
+
+        GameObject translated = Placeholder("TextController111", null);
+        translated.AddComponent<TextController111>().textCode = 1160;
+        translated.AddComponent<Wrapping>().maxNumberOfSymbolsInALine = 20;
+        foreach (Type type in sceneOnlyComponents)
+        {
+            GameObject holder = Placeholder(type.Name, null);
+            holder.AddComponent<ParticleSystem>();
+            Component component = holder.AddComponent(type);
+            FillEmptyFields(component, null);
+            if (component is SharpText sharpText)
+            {
+                sharpText.textMesh = holder.GetComponent<TextMesh>();
+            }
+        }
+        Host.EndScene();
+        return menuManager;
+    }
+
+    static GameObject BuildCardPrefab()
+    {
+        GameObject card = new GameObject("CardPrefab") { tag = "CardObject" };
+        AddRenderComponents(card);
+        GameObject animations = new GameObject("ObjectForAnimations") { transform = { parent = card.transform } };
+        Animator animator = animations.AddComponent<Animator>();
+        animations.AddComponent<ScriptToHandleAnimationEvents>();
+        CardGraphics cardGraphics = card.AddComponent<CardGraphics>();
+        cardGraphics.objectForAnimationsAnimator = animator;
+        card.AddComponent<ScriptToHandleMouseInput>();
+        FillEmptyFields(cardGraphics, card.transform);
+        return card;
+    }
+
+    // the stand-in of an .anim file: a clip for a trigger, with its animation events
+    public static void AddClip(Animator animator, string trigger, float length, (float time, string function)[] events)
+    {
+        if (animator.runtimeAnimatorController == null)
+        {
+            animator.runtimeAnimatorController = new RuntimeAnimatorController();
+        }
+        animator.runtimeAnimatorController.clipsByTrigger[trigger] = new AnimationClip
+        {
+            length = length,
+            events = events.Select(e => new AnimationEvent { time = e.time, functionName = e.function }).ToArray()
+        };
+    }
+
+    static void AddRenderComponents(GameObject go)
+    {
+        go.AddComponent<SpriteRenderer>();
+        go.AddComponent<MeshRenderer>();
+        go.AddComponent<TextMesh>();
+        go.AddComponent<Animator>();
+        go.AddComponent<BoxCollider2D>();
+    }
+
+    static GameObject Placeholder(string name, Transform parent)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent;
+        AddRenderComponents(go);
+        return go;
+    }
+
+    // every public GameObject, GameObject[], Font and Transform field left empty gets a blank placeholder named after it
+    static void FillEmptyFields(Component component, Transform parent)
+    {
+        foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+        {
+            if (field.GetValue(component) != null)
+            {
+                continue;
+            }
+            if (field.FieldType == typeof(GameObject))
+            {
+                field.SetValue(component, Placeholder(field.Name, parent));
+            }
+            else if (field.FieldType == typeof(Transform))
+            {
+                field.SetValue(component, Placeholder(field.Name, parent).transform);
+            }
+            else if (field.FieldType == typeof(GameObject[]))
+            {
+                field.SetValue(component, Enumerable.Range(0, placeholderArrayLength).Select(i => Placeholder(field.Name + i, parent)).ToArray());
+            }
+            else if (field.FieldType == typeof(Font))
+            {
+                field.SetValue(component, new Font { name = field.Name });
+            }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// on the main camera; MenuManager keeps a reference to it and calls nothing of it
+public class CameraAspectScript : MonoBehaviour
+{
+}

@@ -1,0 +1,3 @@
+public class LogicNewCard_3_3 : LogicNewCard
+{
+}

@@ -1,0 +1,3 @@
+public class LogicNewCard_4_4 : LogicNewCard
+{
+}
