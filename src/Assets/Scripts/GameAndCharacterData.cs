@@ -17,10 +17,10 @@ public class GameAndCharacterData : SerializedData
     public int[] maxLevelOfCharacter = { 10, 10, 10, 10, 10, 10, 10, 10, 10 };
     public int[] pricesToUpgradeCharacter = { 100, 200, 400, 700, 1000, 1500, 2000, 3000, 4000, 5000 }; // by the current level
 
-    // powers and dungeons bought with emeralds; dungeons are indexed by their number (1..9)
+    // powers and dungeons bought with emeralds; dungeon i is level i + 1
     public int[] emeraldsToUnlockPowers = { 5, 5, 10, 10, 10, 15, 15, 20, 20 };
-    public int[] emeraldsToUnlockDungeons = { 0, 0, 5, 10, 15, 20, 25, 30, 35, 40 };
-    public int[] scoreToUnlockDungeons = { 0, 0, 50, 100, 150, 200, 250, 300, 350, 400 };
+    public int[] emeraldsToUnlockDungeons = { 0, 5, 10, 15, 20, 25, 30, 35, 40 };
+    public int[] scoreToUnlockDungeons = { 0, 50, 100, 150, 200, 0, 0, 300, 300 }; // the score in the dungeon before; 5 and 6 have other conditions
 
     public long[] achievementTargetValue = { 1, 10, 100, 1000, 10, 50, 5, 20, 100 };
 

@@ -5,7 +5,11 @@ public class LogicNewRoom : MonoBehaviour
 {
     public enum Rooms
     {
-        NULL
+        CRYPT,
+        GARDEN,
+        TREASURY,
+        ARMORY,
+        ALCHEMY_LAB
     }
 
     public Rooms GetRandomRoom()
