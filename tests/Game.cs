@@ -18,6 +18,17 @@ public class Game : IDisposable
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
     }
 
+    // saved progress of a player who has launched the game before, changed as the test needs
+    public Game Seed(Action<GameAndCharacterData> change)
+    {
+        GameAndCharacterData data = new GameAndCharacterData();
+        data.firstLaunch = false;
+        data.showTutorial = false;
+        change(data);
+        data.SaveData();
+        return this;
+    }
+
     public Player Start()
     {
         player = new Player(output);
@@ -37,7 +48,10 @@ public class Game : IDisposable
 
     public MenuManager Menu { get { return player.menuManager; } }
 
+    public GameAndCharacterData Data { get { return player.menuManager.gameAndCharacterData; } }
     public string Text(GameObject go) { return go.GetComponent<TextMesh>().text; }
+    public string Sprite(GameObject go) { return go.GetComponent<SpriteRenderer>().sprite?.name; }
+    public string Translation(int code) { return Menu.translationData.translationsArray[code, Data.languageID]; }
 
     public void Dispose()
     {

@@ -132,7 +132,7 @@ public class Player
         TextMesh text = go.GetComponent<TextMesh>();
         SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
         return go.name + ": " + (go.activeInHierarchy ? "active" : "inactive")
-            + (text != null && text.text != "" ? " text \"" + text.text.Replace("\n", "\\n") + "\"" : "")
+            + (!string.IsNullOrEmpty(text?.text) ? " text \"" + text.text.Replace("\n", "\\n") + "\"" : "")
             + (sprite != null && sprite.sprite != null ? " sprite " + sprite.sprite.name : "");
     }
 

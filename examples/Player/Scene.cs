@@ -30,6 +30,15 @@ public static class Scene
         typeof(ParticleAttractorSpeed), typeof(ParticleAttractorTime), typeof(MoveGamobjectToTarget)
     };
 
+    // placeholders that the scripts treat as parts of another object: the scene holds them as its children
+    static readonly (string child, string parent)[] children =
+    {
+        ("LogInPanel", "gameOverWithScorePanel"), ("SendingScorePanel", "gameOverWithScorePanel"),
+        ("LeaderboardPanel", "gameOverWithScorePanel"), ("hiddenAccountPanel", "gameOverWithScorePanel"),
+        ("leaderboardLoginPanel", "leaderboardScreen"), ("leaderboardLoadingPanel", "leaderboardScreen"),
+        ("preferencesLogInToSaveOrLoadPanel", "preferencesScreen")
+    };
+
     public static GameObject gameManager;
 
     // Empties the engine, then builds the scene and runs its Awake and OnEnable messages, as a scene load does.
@@ -61,6 +70,10 @@ public static class Scene
         }
         MenuManager menuManager = gameManager.GetComponent<MenuManager>();
         menuManager.activeScreen = menuManager.mainMenuScreen;
+        foreach ((string child, string parent) in children)
+        {
+            GameObject.Find(child).transform.parent = GameObject.Find(parent).transform;
+        }
 
         GameObject transition = menuManager.cameraBlackObjectForTransitions;
         transition.AddComponent<ScriptToHandleAnimationEvents>();

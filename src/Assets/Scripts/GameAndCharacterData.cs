@@ -11,8 +11,8 @@ public class GameAndCharacterData : SerializedData
     public int[] goldToUnlockCharacters = { 0, 1000, 3000, 0, 0, 0, 0, 0, 0 };
     public bool[] thisCharacterIsUnlockedByGold = { true, true, true, false, false, false, false, false, false };
     public int[] emeraldsToUnlockCharacters = { 0, 0, 0, 15, 20, 25, 30, 35, 40 };
-    public int[] scoreToUnlockCaracters = { 0, 0, 0, 100, 150, 200, 250, 300, 350 };
-    public int[] dungeonLevelsToUnlockCharacters = { 1, 1, 1, 2, 3, 4, 5, 6, 7 };
+    public int[] scoreToUnlockCaracters = { 0, 0, 0, 100, 120, 150, 180, 200, 250 }; // in the dungeon of the same index below
+    public int[] dungeonLevelsToUnlockCharacters = { 1, 1, 1, 1, 2, 3, 4, 5, 5 };
     public int[] characterREALBaseHealth = { 10, 8, 9, 8, 9, 10, 8, 9, 8 };
     public int[] maxLevelOfCharacter = { 10, 10, 10, 10, 10, 10, 10, 10, 10 };
     public int[] pricesToUpgradeCharacter = { 100, 200, 400, 700, 1000, 1500, 2000, 3000, 4000, 5000 }; // by the current level
@@ -54,7 +54,7 @@ public class GameAndCharacterData : SerializedData
         characterBaseHealth = (int[])characterREALBaseHealth.Clone();
         thisCharacterHighScore = new int[numberOfCharacters];
         thisPowerUnlocked = new bool[numberOfPowers];
-        thisPowerSelected = new bool[numberOfPowers];
+        thisPowerSelected = new bool[20]; // MenuManager counts the selected powers over 20 slots
         powersLevels = new int[numberOfPowers];
         thisDungeonUnlocked = new bool[numberOfDungeons];
         thisDungeonUnlocked[0] = true;
