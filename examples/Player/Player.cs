@@ -141,7 +141,7 @@ public class Player
         GameObject screen = menuManager.activeScreen;
         output.WriteLine("screen: " + (screen == null ? "none" : screen.name) + (screen != null && !screen.activeSelf ? " (in transition)" : ""));
         output.WriteLine("gold: " + menuManager.goldText.GetComponent<TextMesh>().text + "  emeralds: " + menuManager.emeraldText.GetComponent<TextMesh>().text);
-        output.WriteLine("panels: " + string.Join(", ", Host.AllObjects.Where(o => o.activeInHierarchy && (o.name.EndsWith("Panel") || o.name.EndsWith("(Clone)"))).Select(o => o.name)));
+        output.WriteLine("panels: " + string.Join(", ", Host.AllObjects.Where(o => o.activeInHierarchy && o.tag != "CardObject" && (o.name.EndsWith("Panel") || o.name.EndsWith("(Clone)"))).Select(o => o.name)));
         if (screen == menuManager.battleScreen)
         {
             output.WriteLine("battle gold: " + menuManager.graphics.goldTextObject.GetComponent<TextMesh>().text
@@ -153,10 +153,16 @@ public class Player
         }
     }
 
+    // the card's picture, then its parts on show: texts and other pictures
     static string DescribeCard(GameObject card)
     {
-        SpriteRenderer sprite = card.GetComponent<SpriteRenderer>();
-        IEnumerable<string> texts = card.GetComponentsInChildren<TextMesh>().Where(t => t.gameObject.activeInHierarchy && t.text != "").Select(t => t.gameObject.name + "=" + t.text);
-        return string.Join(" ", new[] { sprite.sprite == null ? "?" : sprite.sprite.name }.Concat(texts));
+        CardGraphics cardGraphics = card.GetComponent<CardGraphics>();
+        Sprite mainSprite = cardGraphics.mainSprite.GetComponent<SpriteRenderer>().sprite;
+        IEnumerable<string> parts = card.GetComponentsInChildren<Transform>().Select(t => t.gameObject)
+            .Where(o => o.activeInHierarchy && o != cardGraphics.mainSprite && o.GetComponent<TextMesh>() != null)
+            .Select(o => o.GetComponent<TextMesh>().text != "" ? o.name + "=" + o.GetComponent<TextMesh>().text
+                : o.GetComponent<SpriteRenderer>().sprite != null ? o.name + "=" + o.GetComponent<SpriteRenderer>().sprite.name : null)
+            .Where(part => part != null);
+        return string.Join(" ", new[] { mainSprite == null ? "?" : mainSprite.name }.Concat(parts));
     }
 }

@@ -59,6 +59,10 @@ public static class Scene
         {
             FillEmptyFields(component, null);
         }
+        foreach (GameObject powerIcon in gameManager.GetComponent<LogicPowers>().battlePowerIcons)
+        {
+            powerIcon.AddComponent<PowerData>();
+        }
         MenuManager menuManager = gameManager.GetComponent<MenuManager>();
         menuManager.activeScreen = menuManager.mainMenuScreen;
 
@@ -99,6 +103,15 @@ public static class Scene
         cardGraphics.objectForAnimationsAnimator = animator;
         card.AddComponent<ScriptToHandleMouseInput>();
         FillEmptyFields(cardGraphics, card.transform);
+        foreach (GameObject arrow in new[] { cardGraphics.arrowUp, cardGraphics.arrowRight, cardGraphics.arrowDown, cardGraphics.arrowLeft })
+        {
+            arrow.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Textures/UI/TUTORIAL_ARROW");
+        }
+        AddClip(animator, "AppearAtStart", 0.3f, new (float, string)[0]);
+        AddClip(animator, "Appear", 0.3f, new[] { (0f, "StartAppearing") });
+        AddClip(animator, "Dying", 0.5f, new[] { (0.45f, "FinishDying2") });
+        AddClip(animator, "CHANGED", 0.4f, new[] { (0.2f, "UpdateCardVisualsAtRebirth") });
+        AddClip(animator, "CHANGE_MAIN_SPRITE_BY_MAKING_IT_SMALL_AND_LARGE", 0.4f, new[] { (0.2f, "ChangeMainSprite") });
         return card;
     }
 

@@ -139,22 +139,146 @@ public class CARDS : MonoBehaviour
         SAPPHIRE,
     }
 
-    public List<CardSubType> BombsList = new List<CardSubType>();
-    public List<CardSubType> listOfAllRotatingTraps = new List<CardSubType>();
-    public List<CardSubType> listOfSkeletons = new List<CardSubType>();
+    public List<CardSubType> BombsList = new List<CardSubType>
+    {
+        CardSubType.BOMB, CardSubType.DYNAMITE, CardSubType.BOMB_POISON, CardSubType.BOMB_GOOD
+    };
+    public List<CardSubType> listOfAllRotatingTraps = new List<CardSubType>
+    {
+        CardSubType.ROTATING_CANNON_1, CardSubType.ROTATING_CANNON_2_1, CardSubType.ROTATING_CANNON_2_2, CardSubType.ROTATING_CANNON_3,
+        CardSubType.ROTATING_SPIKES_1, CardSubType.ROTATING_SPIKES_2_1, CardSubType.ROTATING_SPIKES_2_2, CardSubType.ROTATING_SPIKES_3
+    };
+    public List<CardSubType> listOfSkeletons = new List<CardSubType>
+    {
+        CardSubType.SKELETON, CardSubType.SKELETON_2, CardSubType.SKELETON_ZOMBIE, CardSubType.SKELETON_OLD,
+        CardSubType.SKELETON_OLD_2, CardSubType.SKELETON_OLD_HORNS, CardSubType.SKELETON_OLD_HORNS_2
+    };
+
+    // the deck of this level, sorted by card type
+    public Dictionary<CardType, List<CardSubType>> subTypesOfThisLevel = new Dictionary<CardType, List<CardSubType>>();
+
+    static readonly CardSubType[] characterSubTypes =
+    {
+        CardSubType.CHARACTER_KNIGHT, CardSubType.CHARACTER_MAGE, CardSubType.CHARACTER_VIKING,
+        CardSubType.CHARACTER_ROGUE, CardSubType.CHARACTER_VAMPIRE, CardSubType.CHARACTER_CACTUS,
+        CardSubType.CHARACTER_THIEF, CardSubType.CHARACTER_BLACKSMITH, CardSubType.CHARACTER_ALCHEMIST
+    };
+
+    LevelsData levelsData;
+    LevelControl levelControl;
+
+    void Awake()
+    {
+        levelsData = GetComponent<LevelsData>();
+        levelControl = GetComponent<LevelControl>();
+    }
 
     public CardSubType GetCharacterSubTypeBasedOnID(int id)
     {
-        throw new System.NotImplementedException();
+        return characterSubTypes[id];
     }
 
     public void FillConnections(int level)
     {
-        throw new System.NotImplementedException();
+        subTypesOfThisLevel.Clear();
+        foreach (CardSubType subType in levelsData.GetAnArrayOfAvailableCardSubtypesForThisLevel(level))
+        {
+            CardType cardType = GetCardTypeBasedOnSubType(subType);
+            if (!subTypesOfThisLevel.ContainsKey(cardType))
+            {
+                subTypesOfThisLevel[cardType] = new List<CardSubType>();
+            }
+            subTypesOfThisLevel[cardType].Add(subType);
+        }
     }
 
+    public CardType GetCardTypeBasedOnSubType(CardSubType subType)
+    {
+        if (System.Array.IndexOf(characterSubTypes, subType) >= 0)
+        {
+            return CardType.CHARACTER;
+        }
+        if (BombsList.Contains(subType) || listOfAllRotatingTraps.Contains(subType))
+        {
+            return CardType.TRAP;
+        }
+
+        switch (subType)
+        {
+            case CardSubType.NULL:
+                return CardType.NULL;
+            case CardSubType.HEALTH_SMALL:
+            case CardSubType.HEALTH_LARGE:
+            case CardSubType.HEALTH_OVER_LIMIT:
+            case CardSubType.GRADUAL_HEALTH_INCREASE_SMALL:
+            case CardSubType.GRADUAL_HEALTH_INCREASE_LARGE:
+                return CardType.HEALTH;
+            case CardSubType.SWORD1:
+            case CardSubType.SWORD2:
+            case CardSubType.SWORD_HEALING:
+            case CardSubType.SWORD_HURRICANE:
+            case CardSubType.WAND_FIRE:
+            case CardSubType.WAND_ICE:
+            case CardSubType.WAND_FIRE_SPECIAL:
+                return CardType.WEAPON;
+            case CardSubType.COIN_1:
+                return CardType.COIN;
+            case CardSubType.EMPTY:
+            case CardSubType.ORE:
+            case CardSubType.RUBY:
+            case CardSubType.SAPPHIRE:
+                return CardType.RARE_BONUS;
+            // what hurts or bewitches the one who steps on it
+            case CardSubType.FOLDING_SPIKES:
+            case CardSubType.FOLDING_SPIKES_POISONED:
+            case CardSubType.POISON_BOTTLE_SMALL:
+            case CardSubType.POISON_BOTTLE_BIG:
+            case CardSubType.EVIL_POTION_TO_1_HP:
+            case CardSubType.EVIL_POTION_TO_HALF_HP:
+            case CardSubType.EVIL_POTION_MINUS_MAX:
+            case CardSubType.BLINDNESS_POTION_SMALL:
+            case CardSubType.BLINDNESS_POTION_BIG:
+            case CardSubType.FIRE_STORM_SPELL:
+            case CardSubType.HURRICANE:
+            case CardSubType.PORTAL:
+            case CardSubType.SHUFFLE:
+                return CardType.TRAP;
+        }
+        return CardType.ENEMY; // every other subtype is an enemy
+    }
+
+    // what an enemy leaves when it is killed, besides gold
+    CardSubType GetSubTypeThisEnemyCarries(CardSubType enemySubType)
+    {
+        switch (enemySubType)
+        {
+            case CardSubType.BAT_WITH_HEALING: return CardSubType.HEALTH_SMALL;
+            case CardSubType.BAT_WITH_BOMB: return CardSubType.BOMB;
+            case CardSubType.BAT_WITH_BLUE_POTION: return CardSubType.GRADUAL_HEALTH_INCREASE_SMALL;
+            case CardSubType.BAT_WITH_BLINDNESS_POTION: return CardSubType.BLINDNESS_POTION_SMALL;
+            case CardSubType.ZOMBIE_WITH_HEADCRAB: return CardSubType.HEADCRAB;
+        }
+        return CardSubType.NULL;
+    }
+
+    // a killed enemy or a used-up item turns in place into what it leaves
     public void ChangeCardDataOnReborn(CardData cardData)
     {
-        throw new System.NotImplementedException();
+        CardType newType = CardType.RARE_BONUS;
+        CardSubType newSubType = CardSubType.EMPTY;
+        int newLevel = 0;
+
+        if (cardData.cardType == CardType.ENEMY)
+        {
+            newSubType = GetSubTypeThisEnemyCarries(cardData.cardSubType);
+            if (newSubType == CardSubType.NULL)
+            {
+                newSubType = CardSubType.COIN_1;
+            }
+            newType = GetCardTypeBasedOnSubType(newSubType);
+            newLevel = cardData.cardLevel;
+        }
+
+        levelControl.logicNewCard.ChangeCardAtThisLocation(cardData.row, cardData.column, newType, newSubType, newLevel, true);
     }
 }

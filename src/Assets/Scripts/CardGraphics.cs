@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 // the card object on the board: shows its CardData and plays the animations asked of it
 public class CardGraphics : MonoBehaviour
@@ -54,73 +55,226 @@ public class CardGraphics : MonoBehaviour
     public CardData thisCardData;
     public Animator objectForAnimationsAnimator;
 
+    // the parts of the card: its picture, its values, its name, the tutorial's arrows around it
+    public GameObject mainSprite;
+    public GameObject healthText;
+    public GameObject attackText;
+    public GameObject bonusText;
+    public GameObject nameText;
+    public GameObject arrowUp;
+    public GameObject arrowRight;
+    public GameObject arrowDown;
+    public GameObject arrowLeft;
+
+    const float moveSpeed = 10f; // units a second
+    const float arrowShowTime = 3f;
+    static readonly Color usualFrameColor = Color.white;
+    static readonly Color pointedFrameColor = new Color(1f, 0.9f, 0.5f);
+    static readonly Color quedFrameColor = new Color(0.5f, 1f, 0.5f);
+
+    MenuManager menuManager;
+    LevelControl levelControl;
+    CardDimentions cardDimentions;
+
+    void Awake()
+    {
+        GameObject gameManager = GameObject.Find("GameManager");
+        menuManager = gameManager.GetComponent<MenuManager>();
+        levelControl = gameManager.GetComponent<LevelControl>();
+        cardDimentions = gameManager.GetComponent<CardDimentions>();
+    }
+
     public void InitialiseAndCreateVisuals(CardData cardData)
     {
-        throw new System.NotImplementedException();
+        thisCardData = cardData;
+        arrowUp.SetActive(false);
+        arrowRight.SetActive(false);
+        arrowDown.SetActive(false);
+        arrowLeft.SetActive(false);
+        CreateOrRefreshVisuals();
     }
 
     public void CreateOrRefreshVisuals()
     {
-        throw new System.NotImplementedException();
+        ShowProperSprite();
+        RefreshTexts();
+        RefreshFrameColor();
     }
 
     public void ShowProperSprite()
     {
-        throw new System.NotImplementedException();
+        ChangeMainSprite();
+        mainSprite.GetComponent<Transform>().rotation = Quaternion.Euler(0, 0, thisCardData.cardRotationInDegrees);
     }
 
     public void ChangeMainSprite()
     {
-        throw new System.NotImplementedException();
+        Sprite sprite;
+        if (thisCardData.cardType == CARDS.CardType.CHARACTER)
+        {
+            sprite = menuManager.GetSkinSpriteFromCharacterSubType(thisCardData.cardSubType);
+        }
+        else if (CharacterIsBlind())
+        {
+            sprite = Resources.Load<Sprite>("Textures/Cards/CARD_BACK");
+        }
+        else
+        {
+            sprite = Resources.Load<Sprite>("Textures/Cards/" + thisCardData.cardSubType.ToString());
+        }
+        mainSprite.GetComponent<SpriteRenderer>().sprite = sprite;
+    }
+
+    // a blind character sees only the backs of the other cards
+    bool CharacterIsBlind()
+    {
+        return levelControl.logicData.characterIsBlind && thisCardData.cardType != CARDS.CardType.CHARACTER;
+    }
+
+    void RefreshTexts()
+    {
+        CARDS.CardType cardType = thisCardData.cardType;
+        bool valuesShown = !CharacterIsBlind();
+
+        ShowValue(healthText, valuesShown && !thisCardData.spiderIsHidden && (cardType == CARDS.CardType.CHARACTER || cardType == CARDS.CardType.ENEMY
+            || cardType == CARDS.CardType.TRAP && thisCardData.health > 0), thisCardData.health);
+        ShowValue(attackText, valuesShown && cardType == CARDS.CardType.CHARACTER && thisCardData.mainWeaponAttackValue > 0, thisCardData.mainWeaponAttackValue);
+        ShowValue(bonusText, valuesShown && thisCardData.bonus > 0
+            && (cardType == CARDS.CardType.WEAPON || cardType == CARDS.CardType.HEALTH || cardType == CARDS.CardType.COIN || cardType == CARDS.CardType.RARE_BONUS), thisCardData.bonus);
+
+        GameAndCharacterData gameAndCharacterData = menuManager.gameAndCharacterData;
+        nameText.SetActive(valuesShown && gameAndCharacterData.data3 == 1);
+        int nameID = menuManager.translationData.GetIDBasedOnThisName(thisCardData.cardSubType.ToString());
+        nameText.GetComponent<TextMesh>().text = menuManager.translationData.translationsArray[nameID, gameAndCharacterData.languageID];
+    }
+
+    void ShowValue(GameObject textObject, bool shown, int value)
+    {
+        textObject.SetActive(shown);
+        textObject.GetComponent<TextMesh>().text = value.ToString();
     }
 
     public void RefreshFrameColor()
     {
-        throw new System.NotImplementedException();
+        GetComponent<SpriteRenderer>().color = LevelControl.cardDataInQueToInteract == thisCardData ? quedFrameColor : usualFrameColor;
     }
 
     public void ChangeFrameToPointed()
     {
-        throw new System.NotImplementedException();
+        GetComponent<SpriteRenderer>().color = pointedFrameColor;
     }
 
     public void ChangeFrameToUsual()
     {
-        throw new System.NotImplementedException();
+        GetComponent<SpriteRenderer>().color = usualFrameColor;
     }
 
     public void ExecuteAnimationInstruction(CardAnimationInstruction animationInstruction)
     {
-        throw new System.NotImplementedException();
+        StartCoroutine(ExecuteAnimationInstructionAfterDelay(animationInstruction));
+    }
+
+    // the animator plays the instruction's clip; the card shows what the instruction names
+    IEnumerator ExecuteAnimationInstructionAfterDelay(CardAnimationInstruction animationInstruction)
+    {
+        yield return new WaitForSeconds(animationInstruction.delay);
+
+        objectForAnimationsAnimator.SetTrigger(animationInstruction.animationType.ToString());
+
+        switch (animationInstruction.animationType)
+        {
+            case AnimationType.CHANGED:
+            case AnimationType.CHANGE_MAIN_SPRITE_BY_MAKING_IT_SMALL_AND_LARGE:
+                break; // their clips call UpdateCardVisualsAtRebirth and ChangeMainSprite
+            case AnimationType.REFRESH_VISUALS:
+                CreateOrRefreshVisuals();
+                break;
+            case AnimationType.SHOW_PROPER_SPRITE:
+            case AnimationType.REDRAW_GOBLIN_SPRITE:
+            case AnimationType.REDRAW_CHARACTER_CACTUS_SPRITE:
+            case AnimationType.BOMB_SHOW_NEW_SPRITE:
+            case AnimationType.SHOW_CORRECT_TRAP_SPIKES:
+            case AnimationType.IMAGE_ROTATED_90_DEGREES:
+            case AnimationType.SPIDER_HIDE:
+            case AnimationType.SPIDER_SHOW:
+                ShowProperSprite();
+                break;
+            case AnimationType.SHOW_TUTORIAL_ARROW_UP:
+                yield return ShowArrowForAWhile(arrowUp);
+                break;
+            case AnimationType.SHOW_TUTORIAL_ARROW_RIGHT:
+                yield return ShowArrowForAWhile(arrowRight);
+                break;
+            case AnimationType.SHOW_TUTORIAL_ARROW_DOWN:
+                yield return ShowArrowForAWhile(arrowDown);
+                break;
+            case AnimationType.SHOW_TUTORIAL_ARROW_LEFT:
+                yield return ShowArrowForAWhile(arrowLeft);
+                break;
+            case AnimationType.MOVE:
+                yield return MoveToTheCellOfThisCard();
+                break;
+            default:
+                RefreshTexts();
+                break;
+        }
+    }
+
+    IEnumerator ShowArrowForAWhile(GameObject arrow)
+    {
+        arrow.SetActive(true);
+        yield return new WaitForSeconds(arrowShowTime);
+        arrow.SetActive(false);
+    }
+
+    IEnumerator MoveToTheCellOfThisCard()
+    {
+        Transform cardTransform = GetComponent<Transform>();
+        Vector3 target = cardDimentions.GetCardPositionDependingOnRowAndColumn(thisCardData.row, thisCardData.column);
+
+        while ((cardTransform.position - target).magnitude > 0)
+        {
+            cardTransform.position = Vector3.MoveTowards(cardTransform.position, target, moveSpeed * Time.deltaTime);
+            yield return null;
+        }
     }
 
     public void ShowTurnAnimationWithDelay(float delay)
     {
-        throw new System.NotImplementedException();
+        StartCoroutine(SetTriggerAfterDelay("Turn", delay));
     }
 
+    // the appear clip at the start has no StartAppearing event: no move has been made
     public void ShowAppearAnimationAtStart()
     {
-        throw new System.NotImplementedException();
+        objectForAnimationsAnimator.SetTrigger("AppearAtStart");
     }
 
+    // its clip's StartAppearing event runs the logic that follows a move
     public void ShowAppearAnimation()
     {
-        throw new System.NotImplementedException();
+        objectForAnimationsAnimator.SetTrigger("Appear");
     }
 
+    // its clip's FinishDying2 event destroys the card
     public void AnimateCardDying(float delay)
     {
-        throw new System.NotImplementedException();
+        StartCoroutine(SetTriggerAfterDelay("Dying", delay));
     }
 
     public void AnimateReactionWhenMouseOver()
     {
-        throw new System.NotImplementedException();
+        objectForAnimationsAnimator.SetTrigger("MouseOver");
     }
 
     public void StopAllCoroutinesOfThisCard()
     {
-        throw new System.NotImplementedException();
+        StopAllCoroutines();
+    }
+
+    IEnumerator SetTriggerAfterDelay(string trigger, float delay)
+    {
+        yield return new WaitForSeconds(delay);
+        objectForAnimationsAnimator.SetTrigger(trigger);
     }
 }

@@ -34,4 +34,28 @@ public class CardData
     public int goblinsGold;
     public int goblinNumberOfSuccessfulRoberies;
     public int thisCardAgeInSteps;
+
+    // turns this card in place into a new card: the card object on the board keeps showing this data
+    public void ChangeTo(CARDS.CardType newCardType, CARDS.CardSubType newCardSubType, int newCardLevel, bool keepAge)
+    {
+        cardType = newCardType;
+        cardSubType = newCardSubType;
+        cardLevel = newCardLevel;
+        health = maxHealth = bonus = 0;
+        mainWeaponAttackValue = 0;
+        weaponSubTypeInPosession = CARDS.CardSubType.NULL;
+        currentEffect = CardCurrentEffect.NULL;
+        poisonTimer = burningTimer = healingTimer = 0;
+        wasPoisonedOnThisStep = startedBurningOnThisStep = startedHealingOverTimeOnThisStep = false;
+        bombTimer = 0;
+        trapSpikesAreActive = false;
+        trapDirectionsList.Clear();
+        cardRotationInDegrees = 0;
+        spiderIsHidden = false;
+        goblinsGold = goblinNumberOfSuccessfulRoberies = 0;
+        if (!keepAge)
+        {
+            thisCardAgeInSteps = 0;
+        }
+    }
 }

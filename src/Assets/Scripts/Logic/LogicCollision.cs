@@ -8,9 +8,15 @@ public class LogicCollision : MonoBehaviour
     protected LogicHelperMethods logicHelperMethods;
     protected LevelControl levelControl;
 
+    // the blacksmith's stack of spare weapons, shown beside the battle's bottom panel
+    protected CardData[] weaponArray = new CardData[2];
+
     public void Initiate()
     {
-        throw new System.NotImplementedException();
+        graphics = GetComponent<Graphics1>();
+        sound = GetComponent<Sound>();
+        logicHelperMethods = GetComponent<LogicHelperMethods>();
+        levelControl = GetComponent<LevelControl>();
     }
 
     public bool CanClashWithThisCard(CardData characterCard, CardData otherCard)
@@ -60,7 +66,27 @@ public class LogicCollision : MonoBehaviour
 
     public void NullifyWeaponArray()
     {
-        throw new System.NotImplementedException();
+        weaponArray = new CardData[2];
+        DrawWeaponArray();
+    }
+
+    protected void DrawWeaponArray()
+    {
+        MenuManager menuManager = levelControl.menuManager;
+        menuManager.weaponStackHolder.SetActive(levelControl.logicData.characterCardData.cardSubType == CARDS.CardSubType.CHARACTER_BLACKSMITH);
+        DrawWeapon(weaponArray[0], menuManager.weapon0Sprite, menuManager.weapon0Text);
+        DrawWeapon(weaponArray[1], menuManager.weapon1Sprite, menuManager.weapon1Text);
+    }
+
+    void DrawWeapon(CardData weapon, GameObject weaponSprite, GameObject weaponText)
+    {
+        weaponSprite.SetActive(weapon != null);
+        weaponText.SetActive(weapon != null);
+        if (weapon != null)
+        {
+            weaponSprite.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Textures/Cards/" + weapon.cardSubType.ToString());
+            weaponText.GetComponent<TextMesh>().text = weapon.bonus.ToString();
+        }
     }
 
     public void TakeWeaponFromtheArray()

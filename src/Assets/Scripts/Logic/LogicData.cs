@@ -12,18 +12,38 @@ public class LogicData
     public bool characterIsBlind;
     public bool evilVampireWasHit;
 
+    public CARDS.CardSubType characterSubType;
+
+    const int dungeon44Level = 6; // the only dungeon of 4x4 cards
+
     public void SetDataForThisLevel(LevelsData levelsData, int level, CARDS.CardSubType characterSubType, LogicPowers logicPowers)
     {
-        throw new System.NotImplementedException();
+        rowWidth = columnWidth = level == dungeon44Level ? 4 : 3;
+        this.characterSubType = characterSubType;
     }
 
     public void CreateCardDataArray()
     {
-        throw new System.NotImplementedException();
+        cardsDataArray = new CardData[rowWidth, columnWidth];
+        for (int row = 0; row < rowWidth; row++)
+        {
+            for (int column = 0; column < columnWidth; column++)
+            {
+                cardsDataArray[row, column] = new CardData { row = row, column = column };
+            }
+        }
     }
 
+    // the score of the round grows by the amount, the saved gold by the amount times the dungeon's multiplier
     public void IncreaseGoldAndCallGoldAnimation(int amount, Graphics1 graphics, LevelControl levelControl)
     {
-        throw new System.NotImplementedException();
+        int multiplier = levelControl.levelsData.GetMaxMultiplierBasedOnGameLevel(levelControl.currentLevel);
+
+        levelControl.goldRecievedOnThisLevel.Variable += amount;
+        goldEarnedOnThisRound = levelControl.goldRecievedOnThisLevel.Variable;
+        levelControl.gameAndCharacterData.totalGoldInPosession += amount * multiplier;
+        levelControl.gameAndCharacterData.totalGoldEarned += amount * multiplier;
+
+        graphics.GoldAnimation(multiplier);
     }
 }
