@@ -103,10 +103,13 @@ public static class Scene
         cardGraphics.objectForAnimationsAnimator = animator;
         card.AddComponent<ScriptToHandleMouseInput>();
         FillEmptyFields(cardGraphics, card.transform);
+        // the prefab's art: the tutorial's arrows, hidden until shown
         foreach (GameObject arrow in new[] { cardGraphics.arrowUp, cardGraphics.arrowRight, cardGraphics.arrowDown, cardGraphics.arrowLeft })
         {
             arrow.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Textures/UI/TUTORIAL_ARROW");
+            arrow.SetActive(false);
         }
+        // the card's clips: the appear at the start has no StartAppearing, as no move has been made
         AddClip(animator, "AppearAtStart", 0.3f, new (float, string)[0]);
         AddClip(animator, "Appear", 0.3f, new[] { (0f, "StartAppearing") });
         AddClip(animator, "Dying", 0.5f, new[] { (0.45f, "FinishDying2") });

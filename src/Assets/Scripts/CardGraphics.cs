@@ -87,10 +87,6 @@ public class CardGraphics : MonoBehaviour
     public void InitialiseAndCreateVisuals(CardData cardData)
     {
         thisCardData = cardData;
-        arrowUp.SetActive(false);
-        arrowRight.SetActive(false);
-        arrowDown.SetActive(false);
-        arrowLeft.SetActive(false);
         CreateOrRefreshVisuals();
     }
 
