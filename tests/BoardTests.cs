@@ -15,20 +15,18 @@ public class BoardTests
     // a player past the first launch, with every dungeon unlocked, enters this dungeon
     static Game EnterDungeon(int level, int characterID = 0, int languageID = 0)
     {
-        Game game = new Game();
-        GameAndCharacterData saved = new GameAndCharacterData();
-        saved.firstLaunch = false;
-        saved.showTutorial = false;
-        saved.thisDungeonUnlocked = Enumerable.Repeat(true, 9).ToArray();
-        saved.thisCharacterUnlocked[characterID] = true;
-        saved.characterSelected = characterID;
-        saved.characterLevels[characterID] = 2;
-        if (languageID > 0)
+        Game game = new Game().Seed(data =>
         {
-            saved.languageWasChangedInMenuBefore = true;
-            saved.languageID = languageID;
-        }
-        saved.SaveData();
+            data.thisDungeonUnlocked = Enumerable.Repeat(true, 9).ToArray();
+            data.thisCharacterUnlocked[characterID] = true;
+            data.characterSelected = characterID;
+            data.characterLevels[characterID] = 2;
+            if (languageID > 0)
+            {
+                data.languageWasChangedInMenuBefore = true;
+                data.languageID = languageID;
+            }
+        });
         game.Start();
         UnityEngine.Random.InitState(level);
         game.Run("press " + dungeonButtons[level]);
@@ -183,6 +181,8 @@ public class BoardTests
             string name = texts.translationsArray[texts.GetIDBasedOnThisName(card.cardSubType.ToString()), 13];
             string description = texts.translationsArray[texts.GetIDBasedOnThisName(card.cardSubType + "_DESCRIPTION"), 13];
             Assert.True(game.Menu.cardInfoPanel.activeSelf);
+            Assert.NotEqual(texts.translationsArray[1160, 13], name);
+            Assert.NotEqual(texts.translationsArray[1160, 13], description);
             Assert.Equal(name, game.Text(game.Menu.cardInfoPanelNameText));
             Assert.Equal(description, game.Text(game.Menu.cardInfoPanelDescriptionText));
             Assert.Equal(name, game.Text(CardObjectOf(card).nameText));
@@ -213,11 +213,21 @@ public class BoardTests
     }
 
     [Fact]
-    public void PowerInfoButtonShowsThePanelWhenNoPowerCanBeUsed()
+    public void PowerInfoButtonShowsThePanelWhileTheSelectedPowersRecharge()
     {
-        using (Game game = EnterDungeon(1))
+        using (Game game = new Game().Seed(data => data.thisPowerSelected[3] = data.thisPowerUnlocked[3] = true))
         {
-            Assert.Equal(0, Level(game).logicPowers.numberOfSelectedPowers);
+            game.Start();
+            game.Run("press DungeonClickOnDungeon1");
+            LogicPowers logicPowers = Level(game).logicPowers;
+            POWERS powers = game.Menu.powers;
+
+            Assert.Equal(1, logicPowers.numberOfSelectedPowers);
+            Assert.Equal(powers.GetSpriteById(3).name, game.Sprite(logicPowers.battlePowerIcons[0]));
+            Assert.Equal(powers.GetRechargeTimeByIDAndLevel(3, 0).ToString(), game.Text(logicPowers.battlePowerIcons[0]));
+            Assert.False(logicPowers.battlePowerIcons[1].activeSelf);
+            Assert.Equal(-1.52f + 0.44f, game.Menu.battlePowerInfoButton.GetComponent<Transform>().position.x, 3);
+
             Assert.False(game.Menu.battlePowerInfoPanel.activeSelf);
             game.Run("press BattlePowerInfoButtonClicked");
             Assert.True(game.Menu.battlePowerInfoPanel.activeSelf);
