@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 // the up-to-three powers selected for a battle
 public class LogicPowers : MonoBehaviour
@@ -10,14 +11,22 @@ public class LogicPowers : MonoBehaviour
     public GameObject[] battlePowerPulsingOutlines;
 
     const int emptyPowerSlot = 20;
+    const int startGoldPowerID = 1, potionBlastPowerID = 5, teleportPowerID = 8;
+    const float powerEffectDelay = 0.4f;
 
     LevelControl levelControl;
     POWERS powers;
+    Graphics1 graphics;
+    CARDS cards;
+    LogicHelperMethods logicHelperMethods;
 
     void Awake()
     {
         levelControl = GetComponent<LevelControl>();
         powers = GetComponent<POWERS>();
+        graphics = GetComponent<Graphics1>();
+        cards = GetComponent<CARDS>();
+        logicHelperMethods = GetComponent<LogicHelperMethods>();
     }
 
     public void StartGameFieldData()
@@ -44,6 +53,10 @@ public class LogicPowers : MonoBehaviour
             powerData.powerStrength = powers.GetPowerStrengthByIDAndLevel(powerID, powerData.powerLevel);
 
             battlePowerIcons[i].GetComponent<SpriteRenderer>().sprite = powers.GetSpriteById(powerID);
+            if (powerID == startGoldPowerID)
+            {
+                levelControl.logicData.IncreaseGoldAndCallGoldAnimation(powerData.powerStrength, levelControl.graphics, levelControl);
+            }
             battlePowerIcons[i].GetComponent<TextMesh>().text = powerData.currentRechargeTimer.ToString();
         }
 
@@ -52,19 +65,156 @@ public class LogicPowers : MonoBehaviour
         TurnOffAllPulsingSprites();
     }
 
+    // each move counts the active powers' recharge down; at zero a power acts, or waits for what it needs
     public void ActivatePowersIfTimersAreZero(ref float delay)
     {
-        throw new System.NotImplementedException();
+        for (int i = 0; i < numberOfSelectedPowers; i++)
+        {
+            PowerData powerData = battlePowerIcons[i].GetComponent<PowerData>();
+            if (!powers.IsPowerActive(powerData.powerID))
+            {
+                continue;
+            }
+
+            if (powerData.currentRechargeTimer > 0)
+            {
+                powerData.currentRechargeTimer--;
+            }
+            if (powerData.currentRechargeTimer == 0 && ActivatePower(powerData))
+            {
+                delay = Mathf.Max(delay, powerEffectDelay);
+                RechargePower(powerData);
+            }
+            battlePowerIcons[i].GetComponent<TextMesh>().text = powerData.currentRechargeTimer.ToString();
+        }
+
+        levelControl.powerState = LevelControl.PowerState.PLAYER_CANNOT_USE_POWER;
+        if (GetChargedPower(potionBlastPowerID) != null)
+        {
+            levelControl.powerState = LevelControl.PowerState.WAITING_FOR_PLAYER_TO_POINT_ON_POTION_TO_EXPLODE;
+        }
+        else if (GetChargedPower(teleportPowerID) != null)
+        {
+            levelControl.powerState = LevelControl.PowerState.WAITING_FOR_PLAYER_TO_POINT_ON_CARD_TO_SWAP;
+        }
+        levelControl.menuManager.ShowPowersMessageOrGoldAndPowers();
+    }
+
+    // false when the power has nothing to act on yet: it stays charged
+    bool ActivatePower(PowerData powerData)
+    {
+        LogicData logicData = levelControl.logicData;
+        CardData character = logicData.characterCardData;
+        int strength = powerData.powerStrength;
+
+        switch (powerData.powerID)
+        {
+            case 0: // regeneration
+                character.health = Mathf.Min(character.maxHealth, character.health + strength);
+                graphics.ExecuteCardAnimationForThisCardData(character, new CardAnimationInstruction(CardGraphics.AnimationType.HEALING_EFFECT));
+                graphics.ExecuteCardAnimationForThisCardData(character, new CardAnimationInstruction(CardGraphics.AnimationType.HEALTH_TEXT_INCREASE));
+                return true;
+            case 2: // sharpening
+                if (character.mainWeaponAttackValue <= 0)
+                {
+                    return false;
+                }
+                character.mainWeaponAttackValue += strength;
+                graphics.ExecuteCardAnimationForThisCardData(character, new CardAnimationInstruction(CardGraphics.AnimationType.REFRESH_VISUALS));
+                return true;
+            case 3: // thunder
+                foreach (CardData enemy in GetAllEnemies())
+                {
+                    int damageDealt = 0;
+                    levelControl.logicCollision.CardGotAttackedFromDistance(CARDS.CardSubType.NULL, enemy, strength, ref damageDealt, LevelControl.Direction.NULL, 0, true);
+                }
+                return true;
+            case 4: // midas
+                List<CardData> enemies = GetAllEnemies();
+                if (enemies.Count == 0)
+                {
+                    return false;
+                }
+                CardData enemyToGold = enemies[Random.Range(0, enemies.Count)];
+                cards.ChangeCardDataOnReborn(enemyToGold);
+                graphics.ExecuteCardAnimationForThisCardData(enemyToGold, new CardAnimationInstruction(CardGraphics.AnimationType.CHANGED));
+                return true;
+            case 6: // shield
+                character.maxHealth += strength;
+                character.health = character.maxHealth;
+                graphics.ExecuteCardAnimationForThisCardData(character, new CardAnimationInstruction(CardGraphics.AnimationType.HEALING_EFFECT));
+                graphics.ExecuteCardAnimationForThisCardData(character, new CardAnimationInstruction(CardGraphics.AnimationType.HEALTH_TEXT_INCREASE));
+                return true;
+            case 7: // poison cloud
+                foreach (CardData enemy in GetAllEnemies())
+                {
+                    enemy.currentEffect = CardData.CardCurrentEffect.POISONED;
+                    enemy.poisonTimer = strength;
+                    enemy.wasPoisonedOnThisStep = true;
+                    graphics.ExecuteCardAnimationForThisCardData(enemy, new CardAnimationInstruction(CardGraphics.AnimationType.POISON_HIT));
+                }
+                return true;
+        }
+        return false; // 5 and 8 wait for a long-press
+    }
+
+    void RechargePower(PowerData powerData)
+    {
+        powerData.currentRechargeTimer = powerData.rechargeTime;
+    }
+
+    List<CardData> GetAllEnemies()
+    {
+        List<CardData> enemies = new List<CardData>();
+        foreach (CardData cardData in levelControl.logicData.cardsDataArray)
+        {
+            if (cardData.cardType == CARDS.CardType.ENEMY)
+            {
+                enemies.Add(cardData);
+            }
+        }
+        return enemies;
+    }
+
+    PowerData GetChargedPower(int powerID)
+    {
+        for (int i = 0; i < numberOfSelectedPowers; i++)
+        {
+            PowerData powerData = battlePowerIcons[i].GetComponent<PowerData>();
+            if (powerData.powerID == powerID && powerData.currentRechargeTimer == 0)
+            {
+                return powerData;
+            }
+        }
+        return null;
     }
 
     public void PotionCardClickedToExplode(CardData cardData)
     {
-        throw new System.NotImplementedException();
+        PowerData powerData = GetChargedPower(potionBlastPowerID);
+        levelControl.logicCollision.ExplodeCard(cardData, powerData.powerStrength);
+        UsePendingPower(powerData);
     }
 
     public void CardClickedToTeleport(CardData cardData)
     {
-        throw new System.NotImplementedException();
+        if (cardData.cardType == CARDS.CardType.CHARACTER)
+        {
+            return;
+        }
+        logicHelperMethods.SwapTwoCards(levelControl.logicData.characterCardData, cardData, 0);
+        UsePendingPower(GetChargedPower(teleportPowerID));
+    }
+
+    void UsePendingPower(PowerData powerData)
+    {
+        RechargePower(powerData);
+        for (int i = 0; i < numberOfSelectedPowers; i++)
+        {
+            battlePowerIcons[i].GetComponent<TextMesh>().text = battlePowerIcons[i].GetComponent<PowerData>().currentRechargeTimer.ToString();
+        }
+        levelControl.powerState = LevelControl.PowerState.PLAYER_CANNOT_USE_POWER;
+        levelControl.menuManager.ShowPowersMessageOrGoldAndPowers();
     }
 
     public void DrawPulsingOutlineForPendingPower(int powerID)
