@@ -71,11 +71,11 @@ public class CheckForUnlocks : MonoBehaviour
         bool conditionIsMet;
         if (dungeon == 5)
         {
-            conditionIsMet = System.Array.FindAll(data.thisCharacterUnlocked, unlocked => unlocked).Length >= charactersToUnlockDungeon44;
+            conditionIsMet = GameAndCharacterData.GetNumberOfUnlocked(data.thisCharacterUnlocked) >= charactersToUnlockDungeon44;
         }
         else if (dungeon == 6)
         {
-            conditionIsMet = System.Array.FindAll(data.thisPowerUnlocked, unlocked => unlocked).Length >= powersToUnlockDungeon7;
+            conditionIsMet = GameAndCharacterData.GetNumberOfUnlocked(data.thisPowerUnlocked) >= powersToUnlockDungeon7;
         }
         else
         {

@@ -102,6 +102,11 @@ public class GameAndCharacterData : SerializedData
         SaveData();
     }
 
+    public static int GetNumberOfUnlocked(bool[] unlocked)
+    {
+        return System.Array.FindAll(unlocked, isUnlocked => isUnlocked).Length;
+    }
+
     public void FillThreeSelectedPowersArray()
     {
         int slot = 0;
