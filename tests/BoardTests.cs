@@ -13,7 +13,7 @@ public class BoardTests
     };
 
     // a player past the first launch, with every dungeon unlocked, enters this dungeon
-    static Game EnterDungeon(int level, int characterID = 0, int languageID = 0)
+    internal static Game EnterDungeon(int level, int characterID = 0, int languageID = 0)
     {
         Game game = new Game().Seed(data =>
         {
