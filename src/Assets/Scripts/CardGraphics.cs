@@ -135,6 +135,12 @@ public class CardGraphics : MonoBehaviour
         ShowValue(healthText, valuesShown && !thisCardData.spiderIsHidden && (cardType == CARDS.CardType.CHARACTER || cardType == CARDS.CardType.ENEMY
             || cardType == CARDS.CardType.TRAP && thisCardData.health > 0), thisCardData.health);
         ShowValue(attackText, valuesShown && cardType == CARDS.CardType.CHARACTER && thisCardData.mainWeaponAttackValue > 0, thisCardData.mainWeaponAttackValue);
+        if (cardType == CARDS.CardType.CHARACTER)
+        {
+            // the weapon cell below the board shows the character's weapon, where it is sold
+            menuManager.weaponCellGroup.SetActive(thisCardData.mainWeaponAttackValue > 0);
+            menuManager.weaponCellSprite.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Textures/Cards/" + thisCardData.weaponSubTypeInPosession.ToString());
+        }
         ShowValue(bonusText, valuesShown && thisCardData.bonus > 0
             && (cardType == CARDS.CardType.WEAPON || cardType == CARDS.CardType.HEALTH || cardType == CARDS.CardType.COIN || cardType == CARDS.CardType.RARE_BONUS), thisCardData.bonus);
 
