@@ -20,19 +20,25 @@ public class MoveTests
     static Game EmptyBoard(int characterID = 0, int level = 1)
     {
         Game game = BoardTests.EnterDungeon(level, characterID);
+        Fill(game, EMPTY);
+        return game;
+    }
+
+    static void Fill(Game game, CARDS.CardSubType subType, int level = 0)
+    {
         foreach (CardData card in Level(game).logicData.cardsDataArray)
         {
             if (card != Character(game))
             {
-                Put(game, card.row, card.column, EMPTY, 0);
+                Put(game, card.row, card.column, subType, level);
             }
         }
-        return game;
     }
 
     // this card in this cell, as the dealer makes it, and the board showing it
     static CardData Put(Game game, int row, int column, CARDS.CardSubType subType, int level)
     {
+        Assert.NotSame(Character(game), At(game, row, column));
         Level(game).logicNewCard.ChangeCardAtThisLocation(row, column, Level(game).cards.GetCardTypeBasedOnSubType(subType), subType, level, false);
         foreach (GameObject card in Graphics1.cardsGameObjectList)
         {
@@ -54,6 +60,14 @@ public class MoveTests
             Assert.Equal(Level(game).graphics.cardDimentions.GetCardPositionDependingOnRowAndColumn(cardData.row, cardData.column),
                 ObjectOf(cardData).transform.position);
         }
+    }
+
+    // this card is put where the command moves the character, then moved onto
+    static CardData MoveOnto(Game game, string command, int row, int column, CARDS.CardSubType subType = EMPTY, int level = 0)
+    {
+        CardData cardData = Put(game, row, column, subType, level);
+        Move(game, command);
+        return cardData;
     }
 
     static void AssertCell(Game game, CardData cardData, int row, int column)
@@ -202,6 +216,243 @@ public class MoveTests
 
             Move(game, "key UpArrow");
             Assert.Equal(1, target.health);
+        }
+    }
+
+    [Fact]
+    public void VikingHitsEveryEnemyAroundWhenThreeStandByHimAndShrugsOffBombs()
+    {
+        using (Game game = EmptyBoard(2))
+        {
+            CardData character = Character(game);
+            character.mainWeaponAttackValue = 9;
+            character.weaponSubTypeInPosession = CARDS.CardSubType.SWORD2;
+            CardData[] enemies = { Put(game, 0, 1, CARDS.CardSubType.PIG, 5), Put(game, 1, 0, CARDS.CardSubType.PIG, 6), Put(game, 2, 1, CARDS.CardSubType.PIG, 7) };
+            Move(game, "key UpArrow");
+            Assert.Equal(CARDS.CardSubType.COIN_1, enemies[0].cardSubType);
+            Assert.Equal(new[] { 1, 2 }, new[] { enemies[1].health, enemies[2].health });
+            Assert.Equal(4, character.mainWeaponAttackValue);
+
+            Put(game, 0, 2, CARDS.CardSubType.BOMB, 4).bombTimer = 1;
+            Move(game, "tap 0 1");
+            Assert.Equal(EMPTY, At(game, 0, 2).cardSubType);
+            Assert.Equal(11, character.health);
+        }
+    }
+
+    [Fact]
+    public void PotionsHealTonicsHealOverMovesAndTheElixirGoesBeyondTheMaximum()
+    {
+        using (Game game = EmptyBoard())
+        {
+            CardData character = Character(game);
+            character.health = 5;
+            Put(game, 1, 2, CARDS.CardSubType.HEALTH_SMALL, 4);
+            Move(game, "key RightArrow");
+            Assert.Equal(9, character.health);
+            Put(game, 0, 2, CARDS.CardSubType.HEALTH_LARGE, 4);
+            Move(game, "key UpArrow");
+            Assert.Equal(12, character.health);
+
+            character.health = 5;
+            Put(game, 0, 1, CARDS.CardSubType.GRADUAL_HEALTH_INCREASE_SMALL, 2);
+            Move(game, "key LeftArrow");
+            Assert.Equal((5, CardData.CardCurrentEffect.HEALING), (character.health, character.currentEffect));
+            MoveOnto(game, "key RightArrow", 0, 2);
+            MoveOnto(game, "key LeftArrow", 0, 1);
+            MoveOnto(game, "key RightArrow", 0, 2);
+            Assert.Equal((7, CardData.CardCurrentEffect.NULL), (character.health, character.currentEffect));
+
+            Put(game, 1, 2, CARDS.CardSubType.HEALTH_OVER_LIMIT, 9);
+            Move(game, "key DownArrow");
+            Assert.Equal((16, 12), (character.health, character.maxHealth));
+            Assert.Equal("16", game.Text(ObjectOf(character).healthText));
+        }
+    }
+
+    [Fact]
+    public void CoinsGemsAndOreGiveGoldTimesTheDungeonsMultiplier()
+    {
+        using (Game game = EmptyBoard(0, 2))
+        {
+            long savedGold = game.Data.totalGoldInPosession;
+            Put(game, 1, 2, CARDS.CardSubType.COIN_1, 5);
+            Move(game, "key RightArrow");
+            Put(game, 0, 2, CARDS.CardSubType.RUBY, 0).bonus = 12;
+            Move(game, "key UpArrow");
+            Put(game, 0, 1, CARDS.CardSubType.ORE, 3);
+            Move(game, "key LeftArrow");
+            Assert.Equal("20", game.Text(game.Menu.graphics.goldTextObject));
+            Assert.Equal("x2", game.Text(game.Menu.battleMultiplierText));
+            Assert.Equal(savedGold + 2 * 20, game.Data.totalGoldInPosession);
+        }
+        using (Game game = EmptyBoard(0, 6))
+        {
+            Put(game, 2, 2, CARDS.CardSubType.SAPPHIRE, 0).bonus = 8;
+            Move(game, "key RightArrow");
+            Assert.Equal("8", game.Text(game.Menu.graphics.goldTextObject));
+        }
+    }
+
+    [Fact]
+    public void PoisonCountsDownWhileTheRogueShakesItOffAndEvilPotionsCutHealth()
+    {
+        using (Game game = EmptyBoard())
+        {
+            CardData character = Character(game);
+            MoveOnto(game, "key RightArrow", 1, 2, CARDS.CardSubType.POISON_BOTTLE_SMALL, 2);
+            Assert.Equal((12, CardData.CardCurrentEffect.POISONED), (character.health, character.currentEffect));
+            MoveOnto(game, "key LeftArrow", 1, 1);
+            MoveOnto(game, "key RightArrow", 1, 2);
+            MoveOnto(game, "key LeftArrow", 1, 1);
+            Assert.Equal((10, CardData.CardCurrentEffect.NULL), (character.health, character.currentEffect));
+
+            MoveOnto(game, "key RightArrow", 1, 2, CARDS.CardSubType.EVIL_POTION_MINUS_MAX, 3);
+            Assert.Equal((9, 9), (character.health, character.maxHealth));
+            MoveOnto(game, "key LeftArrow", 1, 1, CARDS.CardSubType.EVIL_POTION_TO_HALF_HP, 3);
+            Assert.Equal(4, character.health);
+            MoveOnto(game, "key RightArrow", 1, 2, CARDS.CardSubType.EVIL_POTION_TO_1_HP, 3);
+            Assert.Equal(1, character.health);
+        }
+        using (Game game = EmptyBoard(3))
+        {
+            MoveOnto(game, "key RightArrow", 1, 2, CARDS.CardSubType.POISON_BOTTLE_BIG, 2);
+            MoveOnto(game, "key LeftArrow", 1, 1);
+            Assert.Equal((10, CardData.CardCurrentEffect.NULL), (Character(game).health, Character(game).currentEffect));
+        }
+    }
+
+    [Fact]
+    public void BlindnessShowsTheBacksOfTheCardsForItsMoves()
+    {
+        using (Game game = EmptyBoard())
+        {
+            CardData pig = Put(game, 0, 0, CARDS.CardSubType.PIG, 3);
+            MoveOnto(game, "key RightArrow", 1, 2, CARDS.CardSubType.BLINDNESS_POTION_SMALL, 3);
+            Assert.Equal("CARD_BACK", game.Sprite(ObjectOf(pig).mainSprite));
+            Assert.False(ObjectOf(pig).healthText.activeSelf);
+            Assert.Equal("CARD_BACK", game.Sprite(ObjectOf(Level(game).logicData.lastCreatedCardData).mainSprite));
+            MoveOnto(game, "key LeftArrow", 1, 1);
+            Assert.True(Level(game).logicData.characterIsBlind);
+            MoveOnto(game, "key RightArrow", 1, 2);
+            Assert.False(Level(game).logicData.characterIsBlind);
+            Assert.Equal("PIG", game.Sprite(ObjectOf(pig).mainSprite));
+        }
+    }
+
+    [Fact]
+    public void FoldingSpikesHurtOnlyWhenUpAndPoisonedOnesPoisonToo()
+    {
+        using (Game game = EmptyBoard())
+        {
+            CardData character = Character(game);
+            Put(game, 1, 2, CARDS.CardSubType.FOLDING_SPIKES_POISONED, 3).trapSpikesAreActive = true;
+            Move(game, "key RightArrow");
+            Assert.Equal((9, CardData.CardCurrentEffect.POISONED), (character.health, character.currentEffect));
+
+            MoveOnto(game, "key LeftArrow", 1, 1, CARDS.CardSubType.FOLDING_SPIKES, 3);
+            Assert.Equal(9 - 1, character.health); // the poison only
+        }
+    }
+
+    [Fact]
+    public void BombCountsDownThenBlastsItsFourNeighbours()
+    {
+        using (Game game = EmptyBoard())
+        {
+            CardData character = Character(game);
+            CardData bomb = Put(game, 1, 2, CARDS.CardSubType.BOMB, 3);
+            bomb.bombTimer = 4;
+            CardData pig = Put(game, 0, 2, CARDS.CardSubType.PIG, 5);
+            CardData coin = Put(game, 2, 2, CARDS.CardSubType.COIN_1, 2);
+            MoveOnto(game, "key UpArrow", 0, 1);
+            MoveOnto(game, "key DownArrow", 1, 1);
+            MoveOnto(game, "key UpArrow", 0, 1);
+            Assert.Equal(1, bomb.bombTimer);
+            CardData diagonal = Put(game, 2, 1, CARDS.CardSubType.PIG, 5);
+            MoveOnto(game, "key DownArrow", 1, 1);
+            Assert.Equal(new[] { EMPTY, CARDS.CardSubType.PIG, EMPTY }, new[] { bomb.cardSubType, pig.cardSubType, coin.cardSubType });
+            Assert.Equal((2, 12 - 3), (pig.health, character.health));
+            Assert.Equal(5, diagonal.health);
+        }
+    }
+
+    [Fact]
+    public void SteppedOnABombSetsItOffAtOnceAFriendlyOneSparesAllButEnemiesAPoisonOnePoisons()
+    {
+        using (Game game = EmptyBoard())
+        {
+            CardData character = Character(game);
+            CardData pig = Put(game, 0, 2, CARDS.CardSubType.PIG, 6);
+            CardData potion = Put(game, 2, 2, CARDS.CardSubType.HEALTH_SMALL, 5);
+            MoveOnto(game, "key RightArrow", 1, 2, CARDS.CardSubType.BOMB_GOOD, 4);
+            Assert.Equal((2, 5, 12), (pig.health, potion.bonus, character.health));
+
+            pig = Put(game, 1, 0, CARDS.CardSubType.PIG, 6);
+            MoveOnto(game, "key LeftArrow", 1, 1, CARDS.CardSubType.BOMB_POISON, 3);
+            Assert.Equal(CardData.CardCurrentEffect.POISONED, pig.currentEffect);
+            Assert.Equal((12, CardData.CardCurrentEffect.POISONED), (character.health, character.currentEffect));
+        }
+    }
+
+    [Fact]
+    public void RotatingTrapsTurnEachMoveAndStrikeEveryWayTheyPoint()
+    {
+        using (Game game = EmptyBoard())
+        {
+            CardData character = Character(game);
+            CardData cannon = Put(game, 2, 2, CARDS.CardSubType.ROTATING_CANNON_2_2, 3);
+            Assert.Equal(new[] { LevelControl.Direction.UP, LevelControl.Direction.RIGHT }, cannon.trapDirectionsList);
+            MoveOnto(game, "key UpArrow", 0, 1);
+            Assert.Equal(new[] { LevelControl.Direction.RIGHT, LevelControl.Direction.DOWN }, cannon.trapDirectionsList);
+            Assert.Equal(-90, cannon.cardRotationInDegrees);
+            MoveOnto(game, "key DownArrow", 1, 1);
+            Assert.Equal(new[] { LevelControl.Direction.DOWN, LevelControl.Direction.LEFT }, cannon.trapDirectionsList);
+
+            // pointing away from the character: the enemies it points at are hit
+            CardData spikes = Put(game, 1, 2, CARDS.CardSubType.ROTATING_SPIKES_2_1, 4);
+            CardData[] pigs = { Put(game, 0, 2, CARDS.CardSubType.PIG, 6), Put(game, 2, 2, CARDS.CardSubType.PIG, 6) };
+            Move(game, "key RightArrow");
+            Assert.Equal((2, 2, 12), (pigs[0].health, pigs[1].health, character.health));
+
+            // pointing at it: the character is hit; too strong for its health, it is refused
+            Put(game, 1, 1, CARDS.CardSubType.ROTATING_SPIKES_1, 5).trapDirectionsList[0] = LevelControl.Direction.RIGHT;
+            Move(game, "key LeftArrow");
+            AssertCell(game, character, 1, 1);
+            Assert.Equal(12 - 5, character.health);
+            MoveOnto(game, "key RightArrow", 1, 2, CARDS.CardSubType.ROTATING_CANNON_1, 7);
+            AssertCell(game, character, 1, 1);
+        }
+    }
+
+    [Fact]
+    public void ShuffleHurricaneFireStormAndPortalChangeTheBoard()
+    {
+        using (Game game = EmptyBoard())
+        {
+            CardData character = Character(game);
+            CardData[] before = Level(game).logicData.cardsDataArray.Cast<CardData>().ToArray();
+            MoveOnto(game, "key RightArrow", 1, 2, CARDS.CardSubType.SHUFFLE, 0);
+            AssertCell(game, character, 1, 2);
+            Assert.Equal(8, before.Intersect(Level(game).logicData.cardsDataArray.Cast<CardData>()).Count());
+            Assert.Contains(new[] { 0, 2 }.SelectMany(row => new[] { 0, 1, 2 }.Select(column => before[row * 3 + column] != At(game, row, column))), moved => moved);
+
+            // the rows of a hurricane and a fire storm: any row but the character's
+            Fill(game, CARDS.CardSubType.PIG, 9);
+            MoveOnto(game, "key LeftArrow", 1, 1, CARDS.CardSubType.FIRE_STORM_SPELL, 0);
+            CardData[] burnt = Level(game).logicData.cardsDataArray.Cast<CardData>().Where(c => c.currentEffect == CardData.CardCurrentEffect.BURNING).ToArray();
+            Assert.Equal(3, burnt.Length);
+            Assert.True(burnt.All(c => c.health == 9 - 5 && c.row == burnt[0].row && c.row != 1));
+
+            Fill(game, EMPTY);
+            MoveOnto(game, "key UpArrow", 0, 1, CARDS.CardSubType.HURRICANE, 0);
+            Assert.Equal(EMPTY, At(game, 0, 0).cardSubType);
+            Assert.Equal(1, new[] { 1, 2 }.Count(row => new[] { 0, 1, 2 }.All(column => At(game, row, column).cardSubType != EMPTY)));
+            Assert.Equal(999, Level(game).logicData.hurricaneRow);
+
+            MoveOnto(game, "key DownArrow", 1, 1, CARDS.CardSubType.PORTAL, 0);
+            Assert.DoesNotContain(Level(game).logicData.cardsDataArray.Cast<CardData>(), c => c.cardSubType == CARDS.CardSubType.PIG || c.cardSubType == EMPTY);
+            Assert.False(Level(game).logicData.newRoom);
         }
     }
 }
