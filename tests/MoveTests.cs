@@ -455,4 +455,122 @@ public class MoveTests
             Assert.False(Level(game).logicData.newRoom);
         }
     }
+
+    [Fact]
+    public void EvilCharactersAndEnemiesWithTurnsOfTheirOwnActAfterTheMove()
+    {
+        using (Game game = EmptyBoard())
+        {
+            CardData character = Character(game);
+            Put(game, 0, 2, CARDS.CardSubType.EVIL_ROGUE, 6);
+            Put(game, 2, 0, CARDS.CardSubType.GOBLIN, 4);
+            CardData coin = Put(game, 2, 1, CARDS.CardSubType.COIN_1, 9);
+            MoveOnto(game, "key RightArrow", 1, 2);
+            Assert.Equal(12 - 2, character.health);
+            Assert.InRange(coin.bonus, 6, 8);
+            Assert.True(At(game, 2, 0).goblinsGold > 0);
+
+            character.mainWeaponAttackValue = 3;
+            character.weaponSubTypeInPosession = CARDS.CardSubType.SWORD1;
+            CardData vampire = Put(game, 2, 2, CARDS.CardSubType.EVIL_VAMPIRE, 8);
+            Move(game, "key DownArrow");
+            Assert.Equal(5, vampire.health);
+            Assert.NotEqual((2, 2), (vampire.row, vampire.column));
+            AssertCell(game, vampire, vampire.row, vampire.column);
+        }
+    }
+
+    [Fact]
+    public void SellingTheWeaponGivesItsGoldAndTheSpecialOnesTheirEffect()
+    {
+        using (Game game = EmptyBoard())
+        {
+            CardData character = Character(game);
+            Put(game, 1, 2, CARDS.CardSubType.SWORD_HEALING, 5).bonus = 4;
+            Move(game, "key RightArrow");
+            character.health = 3;
+            Move(game, "press WeaponSellWeaponClicked");
+            Assert.Equal((8, 0), (character.health, character.mainWeaponAttackValue));
+            Assert.Equal("4", game.Text(game.Menu.graphics.goldTextObject));
+            Assert.False(game.Menu.weaponCellGroup.activeSelf);
+
+            MoveOnto(game, "key LeftArrow", 1, 1, CARDS.CardSubType.SWORD_HURRICANE, 3);
+            Move(game, "press WeaponSellWeaponClicked");
+            Assert.DoesNotContain(new[] { At(game, 1, 0), At(game, 1, 2) }, c => c.cardSubType == EMPTY);
+            Assert.Equal(EMPTY, At(game, 0, 0).cardSubType);
+
+            CardData pig = Put(game, 0, 1, CARDS.CardSubType.PIG, 9);
+            character.mainWeaponAttackValue = 3;
+            character.weaponSubTypeInPosession = CARDS.CardSubType.WAND_FIRE_SPECIAL;
+            Move(game, "key UpArrow");
+            Assert.Equal((6, CardData.CardCurrentEffect.BURNING), (pig.health, pig.currentEffect));
+            character.mainWeaponAttackValue = 3;
+            character.weaponSubTypeInPosession = CARDS.CardSubType.WAND_FIRE_SPECIAL;
+            Move(game, "press WeaponSellWeaponClicked");
+            Assert.Equal(6 / 2 - 1, pig.health); // burning cards lose half, then the sale's move burns on
+        }
+    }
+
+    [Theory]
+    [InlineData(1)]
+    [InlineData(3)]
+    public void DeathShowsTheScoreThenRestartStartsTheDungeonAgainAndQuitGoesToTheMenu(int level)
+    {
+        using (Game game = EmptyBoard(0, level))
+        {
+            MoveOnto(game, "key RightArrow", 1, 2, CARDS.CardSubType.COIN_1, 7);
+            Put(game, 0, 2, CARDS.CardSubType.FOLDING_SPIKES, 20).trapSpikesAreActive = true;
+            game.Run("key UpArrow", "wait 2");
+            Assert.Equal(LevelControl.GameState.GAMEOVER, Level(game).gameState);
+            GameObject panel = level < 3 ? game.Menu.gameOverPanel : game.Menu.gameOverWithScorePanel;
+            Assert.True(panel.activeSelf);
+            Assert.Equal("7", game.Text(level < 3 ? game.Menu.gameOverScoreText : game.Menu.gameOverWithScoreScoreText));
+
+            Move(game, "press GameOverRestartLevel");
+            Assert.False(panel.activeSelf);
+            Assert.Equal((12, 0), (Character(game).health, Level(game).goldRecievedOnThisLevel.Variable));
+            Move(game, "key RightArrow");
+
+            game.Run("press GameOverQuitToMenu");
+            Assert.Same(game.Menu.mainMenuScreen, game.Menu.activeScreen);
+            Assert.Empty(Graphics1.cardsGameObjectList);
+        }
+    }
+
+    [Fact]
+    public void VampireDrinksThiefStealsBlacksmithStacksAlchemistGetsMore()
+    {
+        using (Game game = EmptyBoard(4))
+        {
+            MoveOnto(game, "key RightArrow", 1, 2, CARDS.CardSubType.PIG, 3);
+            Assert.Equal(11 - 3 + 2, Character(game).health);
+        }
+        using (Game game = EmptyBoard(6))
+        {
+            MoveOnto(game, "key RightArrow", 1, 2, CARDS.CardSubType.PIG, 6);
+            Assert.Equal("3", game.Text(game.Menu.graphics.goldTextObject));
+        }
+        using (Game game = EmptyBoard(8))
+        {
+            Character(game).health = 2;
+            MoveOnto(game, "key RightArrow", 1, 2, CARDS.CardSubType.HEALTH_SMALL, 4);
+            Assert.Equal(2 + 6, Character(game).health);
+        }
+        using (Game game = EmptyBoard(7))
+        {
+            CardData character = Character(game);
+            Put(game, 1, 2, CARDS.CardSubType.SWORD1, 2).bonus = 2;
+            Move(game, "key RightArrow");
+            Put(game, 1, 1, CARDS.CardSubType.SWORD2, 2).bonus = 4;
+            Move(game, "key LeftArrow");
+            Assert.Equal((2, CARDS.CardSubType.SWORD1), (character.mainWeaponAttackValue, character.weaponSubTypeInPosession));
+            Assert.True(game.Menu.weapon0Sprite.activeSelf);
+            Assert.Equal(("SWORD2", "4"), (game.Sprite(game.Menu.weapon0Sprite), game.Text(game.Menu.weapon0Text)));
+
+            Put(game, 0, 1, CARDS.CardSubType.PIG, 5);
+            Move(game, "key UpArrow");
+            Assert.Equal((4, CARDS.CardSubType.SWORD2), (character.mainWeaponAttackValue, character.weaponSubTypeInPosession));
+            Assert.False(game.Menu.weapon0Sprite.activeSelf);
+        }
+    }
 }
