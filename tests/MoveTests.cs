@@ -165,17 +165,15 @@ public class MoveTests
     }
 
     [Fact]
-    public void AnEnemyTooStrongForBareHandsIsRefusedAndAQueuedTapOnItDropped()
+    public void AFarCardIsRefusedAQueuedTapTakenWhenReachableAndDroppedWhenTooStrong()
     {
         using (Game game = EmptyBoard())
         {
             CardData character = Character(game);
             AudioSource audio = Scene.gameManager.GetComponent<AudioSource>();
-            CardData pig = Put(game, 1, 0, CARDS.CardSubType.PIG, 12);
             int sounds = audio.playCount;
-            Move(game, "key LeftArrow");
+            Move(game, "tap 0 0");
             AssertCell(game, character, 1, 1);
-            Assert.Equal((12, 12), (character.health, pig.health));
             Assert.Equal(sounds + 1, audio.playCount);
             CardGraphics characterObject = ObjectOf(character);
             Assert.True(new[] { characterObject.arrowUp, characterObject.arrowRight, characterObject.arrowDown, characterObject.arrowLeft }.All(a => a.activeSelf));
@@ -188,7 +186,7 @@ public class MoveTests
             AssertCell(game, character, 0, 0);
             Assert.Equal("3", game.Text(game.Menu.graphics.goldTextObject));
 
-            pig = Put(game, 1, 1, CARDS.CardSubType.PIG, 12);
+            CardData pig = Put(game, 1, 1, CARDS.CardSubType.PIG, 12);
             Put(game, 0, 1, EMPTY, 0);
             Level(game).ProcessKeyboardInput(LevelControl.Direction.RIGHT);
             Move(game, "tap 1 1");
@@ -415,13 +413,11 @@ public class MoveTests
             Move(game, "key RightArrow");
             Assert.Equal((2, 2, 12), (pigs[0].health, pigs[1].health, character.health));
 
-            // pointing at it: the character is hit; too strong for its health, it is refused
+            // pointing at the character: it is hit
             Put(game, 1, 1, CARDS.CardSubType.ROTATING_SPIKES_1, 5).trapDirectionsList[0] = LevelControl.Direction.RIGHT;
             Move(game, "key LeftArrow");
             AssertCell(game, character, 1, 1);
             Assert.Equal(12 - 5, character.health);
-            MoveOnto(game, "key RightArrow", 1, 2, CARDS.CardSubType.ROTATING_CANNON_1, 7);
-            AssertCell(game, character, 1, 1);
         }
     }
 
@@ -514,13 +510,15 @@ public class MoveTests
     [Theory]
     [InlineData(1)]
     [InlineData(3)]
-    public void DeathShowsTheScoreThenRestartStartsTheDungeonAgainAndQuitGoesToTheMenu(int level)
+    public void AFightTooStrongKillsThenTheScoreShowsRestartStartsAgainAndQuitGoesToTheMenu(int level)
     {
         using (Game game = EmptyBoard(0, level))
         {
+            // bare-handed against an enemy as strong as it: the player's choice, and the end
             MoveOnto(game, "key RightArrow", 1, 2, CARDS.CardSubType.COIN_1, 7);
-            Put(game, 0, 2, CARDS.CardSubType.FOLDING_SPIKES, 20).trapSpikesAreActive = true;
+            Put(game, 0, 2, CARDS.CardSubType.PIG, 12);
             game.Run("key UpArrow", "wait 2");
+            Assert.Equal(0, Character(game).health);
             Assert.Equal(LevelControl.GameState.GAMEOVER, Level(game).gameState);
             GameObject panel = level < 3 ? game.Menu.gameOverPanel : game.Menu.gameOverWithScorePanel;
             Assert.True(panel.activeSelf);

@@ -26,16 +26,10 @@ public class LogicCollision : MonoBehaviour
         levelControl = GetComponent<LevelControl>();
     }
 
-    // a card next to the character, unless the fight would kill it (LevelControl drops such a card from the queue too)
+    // a card next to the character; a fight too strong for it is still its choice (LevelControl drops one only from the queue)
     public bool CanClashWithThisCard(CardData characterCard, CardData otherCard)
     {
-        if (otherCard == null || logicHelperMethods.GetDirectionInWhichCard1CanAttackCard2(characterCard, otherCard) == LevelControl.Direction.NULL)
-        {
-            return false;
-        }
-        bool fightWithHealth = otherCard.cardType == CARDS.CardType.ENEMY && characterCard.mainWeaponAttackValue <= 0;
-        bool rotatingTrap = levelControl.cards.listOfAllRotatingTraps.Contains(otherCard.cardSubType);
-        return !((fightWithHealth || rotatingTrap) && otherCard.health >= characterCard.health);
+        return otherCard != null && logicHelperMethods.GetDirectionInWhichCard1CanAttackCard2(characterCard, otherCard) != LevelControl.Direction.NULL;
     }
 
     public void ClashCardsData(CardData characterCard, CardData otherCard)
@@ -66,7 +60,10 @@ public class LogicCollision : MonoBehaviour
             case CARDS.CardType.ENEMY:
                 // no weapon: the character's health pays
                 HurtCharacter(characterCard, otherCard.health, 0, direction);
-                CharacterKilledEnemy(characterCard, otherCard, 0);
+                if (characterCard.health > 0)
+                {
+                    CharacterKilledEnemy(characterCard, otherCard, 0);
+                }
                 break;
             case CARDS.CardType.WEAPON:
                 TakeWeapon(characterCard, otherCard);
