@@ -139,7 +139,10 @@ public class CardGraphics : MonoBehaviour
         {
             // the weapon cell below the board shows the character's weapon, where it is sold
             menuManager.weaponCellGroup.SetActive(thisCardData.mainWeaponAttackValue > 0);
-            menuManager.weaponCellSprite.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Textures/Cards/" + thisCardData.weaponSubTypeInPosession.ToString());
+            if (thisCardData.mainWeaponAttackValue > 0)
+            {
+                menuManager.weaponCellSprite.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Textures/Cards/" + thisCardData.weaponSubTypeInPosession.ToString());
+            }
         }
         ShowValue(bonusText, valuesShown && thisCardData.bonus > 0
             && (cardType == CARDS.CardType.WEAPON || cardType == CARDS.CardType.HEALTH || cardType == CARDS.CardType.COIN || cardType == CARDS.CardType.RARE_BONUS), thisCardData.bonus);

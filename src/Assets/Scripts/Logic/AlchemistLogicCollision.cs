@@ -1,3 +1,5 @@
+using UnityEngine;
+
 // healing potions do him half as much again (his immunity to poison is in LogicCardChangesAfterMovement)
 public class AlchemistLogicCollision : LogicCollision
 {
@@ -6,6 +8,6 @@ public class AlchemistLogicCollision : LogicCollision
     protected override int GetPotionStrength(CardData potionCard)
     {
         int strength = base.GetPotionStrength(potionCard);
-        return potionCard.cardType == CARDS.CardType.HEALTH ? UnityEngine.Mathf.RoundToInt(strength * healingMultiplier) : strength;
+        return potionCard.cardType == CARDS.CardType.HEALTH ? Mathf.RoundToInt(strength * healingMultiplier) : strength;
     }
 }

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 // skilled with wands: the blast goes on to the enemy behind the one she strikes
 public class MageLogicCollision : LogicCollision
 {
@@ -5,7 +7,7 @@ public class MageLogicCollision : LogicCollision
 
     public override void ClashWithEnemyWithMace(CardData characterCard, CardData otherCard, LevelControl.Direction directionInWhichCharacterCardAttacked, float delay)
     {
-        int attackValue = UnityEngine.Mathf.Min(characterCard.mainWeaponAttackValue, otherCard.health);
+        int attackValue = Mathf.Min(characterCard.mainWeaponAttackValue, otherCard.health);
         base.ClashWithEnemyWithMace(characterCard, otherCard, directionInWhichCharacterCardAttacked, delay);
 
         CardData cardBehind = logicHelperMethods.GetCardInThisDirectionFromThisCard(otherCard, directionInWhichCharacterCardAttacked);
