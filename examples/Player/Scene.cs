@@ -122,6 +122,7 @@ public static class Scene
             arrow.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Textures/UI/TUTORIAL_ARROW");
             arrow.SetActive(false);
         }
+        cardGraphics.messageText.SetActive(false);
         // the card's clips: the appear at the start has no StartAppearing, as no move has been made
         AddClip(animator, "AppearAtStart", 0.3f, new (float, string)[0]);
         AddClip(animator, "Appear", 0.3f, new[] { (0f, "StartAppearing") });

@@ -65,9 +65,10 @@ public class CardGraphics : MonoBehaviour
     public GameObject arrowRight;
     public GameObject arrowDown;
     public GameObject arrowLeft;
+    public GameObject messageText; // the name of the room a portal led to
 
     const float moveSpeed = 10f; // units a second
-    const float arrowShowTime = 3f;
+    const float arrowShowTime = 3f; // and a message's
     static readonly Color usualFrameColor = Color.white;
     static readonly Color pointedFrameColor = new Color(1f, 0.9f, 0.5f);
     static readonly Color quedFrameColor = new Color(0.5f, 1f, 0.5f);
@@ -194,6 +195,10 @@ public class CardGraphics : MonoBehaviour
             case AnimationType.SPIDER_HIDE:
             case AnimationType.SPIDER_SHOW:
                 ShowProperSprite();
+                break;
+            case AnimationType.SHOW_PORTAL_MESSAGE:
+                messageText.GetComponent<TextMesh>().text = menuManager.translationData.translationsArray[animationInstruction.textCode, menuManager.gameAndCharacterData.languageID];
+                yield return ShowArrowForAWhile(messageText);
                 break;
             case AnimationType.SHOW_TUTORIAL_ARROW_UP:
                 yield return ShowArrowForAWhile(arrowUp);
