@@ -47,19 +47,24 @@ public class MoveTests
         return At(game, row, column);
     }
 
-    // a move by a Player's command: the board waits again, and each card has one object, in the card's cell
+    // a move by a Player's command: the board waits again, each card has one object, in the card's cell,
+    // and Graphics1's consistency check has nothing to mend
     static void Move(Game game, string command)
     {
         game.Run(command);
         Assert.Equal(LevelControl.GameState.WAITING, Level(game).gameState);
         CardData[,] board = Level(game).logicData.cardsDataArray;
-        Assert.Equal(board.Length, Graphics1.cardsGameObjectList.Count);
+        GameObject[] objects = Graphics1.cardsGameObjectList.ToArray();
+        Assert.Equal(board.Length, objects.Length);
         Assert.Equal(board.Length, GameObject.FindGameObjectsWithTag("CardObject").Length);
         foreach (CardData cardData in board)
         {
+            AssertCell(game, cardData, cardData.row, cardData.column);
             Assert.Equal(Level(game).graphics.cardDimentions.GetCardPositionDependingOnRowAndColumn(cardData.row, cardData.column),
                 ObjectOf(cardData).transform.position);
         }
+        Level(game).graphics.CheckIfCardGameObjectsMatchCardDataArray();
+        Assert.Equal(objects, Graphics1.cardsGameObjectList.ToArray());
     }
 
     // this card is put where the command moves the character, then moved onto
