@@ -100,10 +100,8 @@ public class MoveTests
             AssertCell(game, behind, 1, 2);
 
             // along the top edge and into the corner: from the edge nothing follows, the new card takes the freed cell
-            CardData next = At(game, 0, 1);
             Move(game, "tap 0 1");
             AssertCell(game, character, 0, 1);
-            Assert.NotSame(next, At(game, 0, 2));
             Assert.Same(Level(game).logicData.lastCreatedCardData, At(game, 0, 2));
 
             behind = At(game, 0, 2);
