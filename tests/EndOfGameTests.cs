@@ -106,4 +106,155 @@ public class EndOfGameTests
             Assert.Equal("2 / 9", game.Text(game.Menu.achievementsCounterText));
         }
     }
+
+    // an empty board around the character, with this power selected for the battle
+    static Game BoardWithPower(params int[] powerIDs)
+    {
+        Game game = BoardTests.EnterDungeon(1);
+        foreach (int powerID in powerIDs)
+        {
+            game.Data.thisPowerUnlocked[powerID] = true;
+            game.Data.thisPowerSelected[powerID] = true;
+        }
+        game.Run("press GameOverRestartLevel");
+        MoveTests.Fill(game, CARDS.CardSubType.EMPTY);
+        // the cards dealt after a move are empty too
+        game.Menu.levelControl.cards.subTypesOfThisLevel = new System.Collections.Generic.Dictionary<CARDS.CardType, System.Collections.Generic.List<CARDS.CardSubType>>
+        {
+            { CARDS.CardType.RARE_BONUS, new System.Collections.Generic.List<CARDS.CardSubType> { CARDS.CardSubType.EMPTY } }
+        };
+        return game;
+    }
+
+    static PowerData Power(Game game, int slot) { return game.Menu.levelControl.logicPowers.battlePowerIcons[slot].GetComponent<PowerData>(); }
+
+    [Fact]
+    public void PortalLeadsToARoomWithItsCardsAndItsNameOnTheCharacter()
+    {
+        using (Game game = MoveTests.EmptyBoard())
+        {
+            MoveTests.Put(game, 0, 1, CARDS.CardSubType.PORTAL, 0);
+            game.Run("key UpArrow");
+            CardData character = MoveTests.Character(game);
+            Assert.All(game.Menu.levelControl.logicData.cardsDataArray.Cast<CardData>().Where(c => c != character),
+                c => Assert.NotEqual(CARDS.CardSubType.EMPTY, c.cardSubType));
+            CardGraphics characterObject = Graphics1.cardsGameObjectList.Select(c => c.GetComponent<CardGraphics>()).Single(c => c.thisCardData == character);
+            Assert.True(characterObject.messageText.activeSelf);
+            Assert.Contains(game.Text(characterObject.messageText), Enumerable.Range(1701, 5).Select(game.Translation));
+            Assert.Equal(LevelControl.GameState.WAITING, game.Menu.levelControl.gameState);
+        }
+    }
+
+    [Theory]
+    [InlineData(0)]
+    [InlineData(2)]
+    [InlineData(3)]
+    [InlineData(4)]
+    [InlineData(6)]
+    [InlineData(7)]
+    public void EachActivePowerRechargesMoveByMoveThenActs(int powerID)
+    {
+        using (Game game = BoardWithPower(powerID))
+        {
+            CardData character = MoveTests.Character(game);
+            CardData enemy = MoveTests.Put(game, 2, 2, CARDS.CardSubType.SKELETON, 5);
+            character.health = 2;
+            character.mainWeaponAttackValue = 4;
+            character.weaponSubTypeInPosession = CARDS.CardSubType.SWORD1;
+            PowerData power = Power(game, 0);
+            int rechargeTime = power.rechargeTime;
+
+            MoveTests.Move(game, "key UpArrow");
+            Assert.Equal(rechargeTime - 1, power.currentRechargeTimer);
+            Assert.Equal(2, character.health);
+
+            power.currentRechargeTimer = 1;
+            MoveTests.Move(game, "key DownArrow");
+            Assert.Equal(rechargeTime, power.currentRechargeTimer);
+            Assert.Equal(rechargeTime.ToString(), game.Text(game.Menu.levelControl.logicPowers.battlePowerIcons[0]));
+            switch (powerID)
+            {
+                case 0: Assert.Equal(2 + power.powerStrength, character.health); break;
+                case 2: Assert.Equal(4 + power.powerStrength, character.mainWeaponAttackValue); break;
+                case 3: Assert.Equal(5 - power.powerStrength, enemy.health); break;
+                case 4: Assert.Equal(CARDS.CardSubType.COIN_1, enemy.cardSubType); break;
+                case 6: Assert.Equal(character.maxHealth, character.health); break;
+                case 7: Assert.Equal(CardData.CardCurrentEffect.POISONED, enemy.currentEffect); break;
+            }
+        }
+    }
+
+    [Fact]
+    public void PassivePowerGivesGoldAtTheStart()
+    {
+        using (Game game = BoardWithPower(1))
+        {
+            Assert.Equal(Power(game, 0).powerStrength * 1, game.Menu.levelControl.goldRecievedOnThisLevel.Variable);
+            Assert.Equal("0", game.Text(game.Menu.levelControl.logicPowers.battlePowerIcons[0]));
+        }
+    }
+
+    [Fact]
+    public void PotionBlastAndSwapWaitForALongPressWithTheirTopPanelTexts()
+    {
+        using (Game game = BoardWithPower(5, 8))
+        {
+            LevelControl levelControl = game.Menu.levelControl;
+            CardData potion = MoveTests.Put(game, 2, 2, CARDS.CardSubType.POISON_BOTTLE_SMALL, 2);
+            CardData enemy = MoveTests.Put(game, 1, 2, CARDS.CardSubType.SKELETON, 9);
+            Power(game, 0).currentRechargeTimer = 1;
+            Power(game, 1).currentRechargeTimer = 1;
+            MoveTests.Move(game, "key UpArrow");
+            Assert.Equal(LevelControl.PowerState.WAITING_FOR_PLAYER_TO_POINT_ON_POTION_TO_EXPLODE, levelControl.powerState);
+            Assert.True(levelControl.logicPowers.battlePowerPulsingOutlines[0].activeSelf);
+            game.Run("press BattlePowerInfoButtonClicked");
+            Assert.Equal(game.Translation(601), game.Text(game.Menu.battlePowerEffectText));
+            Assert.False(game.Menu.battlePowerInfoPanel.activeSelf);
+
+            game.Run("hold 2 2");
+            Assert.True(enemy.health < 9);
+            Assert.NotEqual(CARDS.CardSubType.POISON_BOTTLE_SMALL, potion.cardSubType);
+            Assert.Equal(LevelControl.PowerState.WAITING_FOR_PLAYER_TO_POINT_ON_CARD_TO_SWAP, levelControl.powerState);
+            game.Run("press BattlePowerInfoButtonClicked");
+            Assert.Equal(game.Translation(602), game.Text(game.Menu.battlePowerEffectText));
+
+            CardData target = MoveTests.At(game, 0, 2);
+            game.Run("hold 0 2");
+            Assert.Same(MoveTests.Character(game), MoveTests.At(game, 0, 2));
+            Assert.Same(target, MoveTests.At(game, 0, 1)); // the card took the character's cell
+            Assert.Equal(LevelControl.PowerState.PLAYER_CANNOT_USE_POWER, levelControl.powerState);
+            Assert.Equal(Power(game, 1).rechargeTime, Power(game, 1).currentRechargeTimer);
+            game.Run("press BattlePowerInfoButtonClicked");
+            Assert.True(game.Menu.battlePowerInfoPanel.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void ScoreUnlocksWithTheirPanelsAndTheCharactersStarsAndSkins()
+    {
+        using (Game game = MoveTests.EmptyBoard())
+        {
+            LevelControl levelControl = game.Menu.levelControl;
+            game.Data.thisDungeonUnlocked[1] = false;
+            levelControl.goldRecievedOnThisLevel.Variable = 1200;
+            MoveTests.Move(game, "key UpArrow");
+            Assert.True(game.Data.thisCharacterUnlocked[3]); // 100 in dungeon 1
+            Assert.True(game.Data.thisPowerUnlocked[0] && game.Data.thisPowerUnlocked[1]);
+            Assert.False(game.Data.thisPowerUnlocked[2]); // in dungeon 2
+            Assert.True(game.Data.thisDungeonUnlocked[1]);
+            string[] panels = Host.AllObjects.Where(o => o.name == "BasicUnlockedPrefab(Clone)").Select(o => game.Text(o.transform.GetChild(0).gameObject)).ToArray();
+            Assert.Equal(new[] { 110, 112, 112, 111 }.Select(game.Translation), panels);
+            Assert.Equal(1200, game.Data.thisDungeonHighScore[0]);
+
+            MoveTests.Move(game, "key DownArrow");
+            Assert.Equal(4, Host.AllObjects.Count(o => o.name == "BasicUnlockedPrefab(Clone)"));
+
+            DieWithScore(game, 1200);
+            game.Run("press GameOverQuitToMenu", "press MainMenuCharacterClicked");
+            Assert.Equal("STAR_WHITE", game.Sprite(game.Menu.characterStar1));
+            game.Run("press CharacterScreenSkinButtonClicked");
+            Assert.True(game.Menu.skinSprites[2].activeSelf);
+            Assert.False(game.Menu.skinSprites[3].activeSelf);
+        }
+    }
 }

@@ -9,22 +9,22 @@ public class MoveTests
     const CARDS.CardSubType EMPTY = CARDS.CardSubType.EMPTY;
 
     static LevelControl Level(Game game) { return game.Menu.levelControl; }
-    static CardData Character(Game game) { return Level(game).logicData.characterCardData; }
-    static CardData At(Game game, int row, int column) { return Level(game).logicData.cardsDataArray[row, column]; }
+    internal static CardData Character(Game game) { return Level(game).logicData.characterCardData; }
+    internal static CardData At(Game game, int row, int column) { return Level(game).logicData.cardsDataArray[row, column]; }
     static CardGraphics ObjectOf(CardData cardData)
     {
         return Graphics1.cardsGameObjectList.Select(c => c.GetComponent<CardGraphics>()).Single(c => c.thisCardData == cardData);
     }
 
     // a board of empty cards around the character
-    static Game EmptyBoard(int characterID = 0, int level = 1)
+    internal static Game EmptyBoard(int characterID = 0, int level = 1)
     {
         Game game = BoardTests.EnterDungeon(level, characterID);
         Fill(game, EMPTY);
         return game;
     }
 
-    static void Fill(Game game, CARDS.CardSubType subType, int level = 0)
+    internal static void Fill(Game game, CARDS.CardSubType subType, int level = 0)
     {
         foreach (CardData card in Level(game).logicData.cardsDataArray)
         {
@@ -36,7 +36,7 @@ public class MoveTests
     }
 
     // this card in this cell, as the dealer makes it, and the board showing it
-    static CardData Put(Game game, int row, int column, CARDS.CardSubType subType, int level)
+    internal static CardData Put(Game game, int row, int column, CARDS.CardSubType subType, int level)
     {
         Assert.NotSame(Character(game), At(game, row, column));
         Level(game).logicNewCard.ChangeCardAtThisLocation(row, column, Level(game).cards.GetCardTypeBasedOnSubType(subType), subType, level, false);
@@ -49,7 +49,7 @@ public class MoveTests
 
     // a move by a Player's command: the board waits again, each card has one object, in the card's cell,
     // and Graphics1's consistency check has nothing to mend
-    static void Move(Game game, string command)
+    internal static void Move(Game game, string command)
     {
         game.Run(command);
         Assert.Equal(LevelControl.GameState.WAITING, Level(game).gameState);

@@ -83,9 +83,18 @@ public class LogicPowers : MonoBehaviour
             if (powerData.currentRechargeTimer == 0 && ActivatePower(powerData))
             {
                 delay = Mathf.Max(delay, powerEffectDelay);
-                RechargePower(powerData);
+                powerData.currentRechargeTimer = powerData.rechargeTime;
             }
-            battlePowerIcons[i].GetComponent<TextMesh>().text = powerData.currentRechargeTimer.ToString();
+        }
+        ShowPowersState();
+    }
+
+    // the recharge counts on the icons, and which charged power waits for a long-press
+    void ShowPowersState()
+    {
+        for (int i = 0; i < numberOfSelectedPowers; i++)
+        {
+            battlePowerIcons[i].GetComponent<TextMesh>().text = battlePowerIcons[i].GetComponent<PowerData>().currentRechargeTimer.ToString();
         }
 
         levelControl.powerState = LevelControl.PowerState.PLAYER_CANNOT_USE_POWER;
@@ -158,11 +167,6 @@ public class LogicPowers : MonoBehaviour
         return false; // 5 and 8 wait for a long-press
     }
 
-    void RechargePower(PowerData powerData)
-    {
-        powerData.currentRechargeTimer = powerData.rechargeTime;
-    }
-
     List<CardData> GetAllEnemies()
     {
         List<CardData> enemies = new List<CardData>();
@@ -208,13 +212,8 @@ public class LogicPowers : MonoBehaviour
 
     void UsePendingPower(PowerData powerData)
     {
-        RechargePower(powerData);
-        for (int i = 0; i < numberOfSelectedPowers; i++)
-        {
-            battlePowerIcons[i].GetComponent<TextMesh>().text = battlePowerIcons[i].GetComponent<PowerData>().currentRechargeTimer.ToString();
-        }
-        levelControl.powerState = LevelControl.PowerState.PLAYER_CANNOT_USE_POWER;
-        levelControl.menuManager.ShowPowersMessageOrGoldAndPowers();
+        powerData.currentRechargeTimer = powerData.rechargeTime;
+        ShowPowersState();
     }
 
     public void DrawPulsingOutlineForPendingPower(int powerID)
