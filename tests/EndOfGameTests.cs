@@ -242,7 +242,7 @@ public class EndOfGameTests
             Assert.True(game.Data.thisPowerUnlocked[0] && game.Data.thisPowerUnlocked[1]);
             Assert.False(game.Data.thisPowerUnlocked[2]); // in dungeon 2
             Assert.True(game.Data.thisDungeonUnlocked[1]);
-            string[] panels = Host.AllObjects.Where(o => o.name == "BasicUnlockedPrefab(Clone)").Select(o => game.Text(o.transform.GetChild(0).gameObject)).ToArray();
+            string[] panels = Host.AllObjects.Where(o => o.name == "BasicUnlockedPrefab(Clone)").Select(o => o.GetComponentInChildren<TextMesh>().text).ToArray();
             Assert.Equal(new[] { 110, 112, 112, 111 }.Select(game.Translation), panels);
             Assert.Equal(1200, game.Data.thisDungeonHighScore[0]);
 

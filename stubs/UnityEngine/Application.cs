@@ -94,7 +94,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.Error.WriteLine(message); }
-        public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
     }
 
     public class WaitForSeconds
@@ -109,7 +108,7 @@ namespace UnityEngine
         A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
 
     public struct Touch
     {

@@ -63,11 +63,8 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public float volume = 1;
         public int playCount; // how many shots were played: the host reads it, nothing is heard
         public void PlayOneShot(AudioClip clip) { playCount++; }
-        public void Play() { playCount++; }
     }
 
     public class ParticleSystem : Component
@@ -75,11 +72,9 @@ namespace UnityEngine
         public struct Particle { public Vector3 position; }
         public struct MainModule { public int maxParticles; }
         public MainModule main = new MainModule { maxParticles = 100 };
-        public bool isPlaying = true;
         public int GetParticles(Particle[] particles) { return 0; }
         public void SetParticles(Particle[] particles, int size) { }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Stop() { }
     }
 
     public class AnimationEvent
@@ -109,14 +104,12 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
-        public readonly List<string> triggersSet = new List<string>(); // every trigger set, for the host to read
         AnimationClip playing;
         string playingTrigger;
         float clipTime;
 
         public void SetTrigger(string trigger)
         {
-            triggersSet.Add(trigger);
             AnimationClip clip;
             if (runtimeAnimatorController == null || !runtimeAnimatorController.clipsByTrigger.TryGetValue(trigger, out clip)) return;
             playing = clip;

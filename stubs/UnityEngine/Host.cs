@@ -57,8 +57,8 @@ namespace UnityEngine
             if (c is MonoBehaviour mb && !mb.awoken)
             {
                 mb.awoken = true;
-                Call(mb, "Awake", false);
-                if (mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, "OnEnable", false);
+                Call(mb, "Awake");
+                if (mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, "OnEnable");
             }
         }
 
@@ -71,11 +71,11 @@ namespace UnityEngine
                 if (active)
                 {
                     if (!mb.awoken) Awaken(mb);
-                    else if (mb.enabled) Call(mb, "OnEnable", false);
+                    else if (mb.enabled) Call(mb, "OnEnable");
                 }
                 else
                 {
-                    if (mb.awoken && mb.enabled) Call(mb, "OnDisable", false);
+                    if (mb.awoken && mb.enabled) Call(mb, "OnDisable");
                     mb.StopAllCoroutines(); // an inactive object's coroutines stop, as in Unity
                 }
             }
@@ -95,7 +95,7 @@ namespace UnityEngine
         }
 
         // calls a message by name; an exception is written out and the frame goes on
-        internal static void Call(MonoBehaviour target, string name, bool mustExist)
+        internal static void Call(MonoBehaviour target, string name)
         {
             MethodInfo method = FindMethod(target.GetType(), name);
             if (method == null) return;
@@ -137,9 +137,9 @@ namespace UnityEngine
             List<MonoBehaviour> behaviours = AllObjects.Where(o => o.activeInHierarchy)
                 .SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(m => !m.destroyed).ToList();
             foreach (MonoBehaviour mb in behaviours)
-                if (!mb.started && mb.awoken && mb.enabled && mb.gameObject.activeInHierarchy) { mb.started = true; Call(mb, "Start", false); }
+                if (!mb.started && mb.awoken && mb.enabled && mb.gameObject.activeInHierarchy) { mb.started = true; Call(mb, "Start"); }
             foreach (MonoBehaviour mb in behaviours)
-                if (mb.started && mb.enabled && mb.gameObject.activeInHierarchy && !mb.destroyed) Call(mb, "Update", false);
+                if (mb.started && mb.enabled && mb.gameObject.activeInHierarchy && !mb.destroyed) Call(mb, "Update");
 
             Time.time += frameTime;
             foreach (Coroutine c in coroutines.ToList())
@@ -175,7 +175,7 @@ namespace UnityEngine
                     if (obj is GameObject go) DestroyObject(go);
                     else if (obj is Component c)
                     {
-                        if (c is MonoBehaviour mb && mb.awoken && mb.enabled && c.gameObject.activeInHierarchy) Call(mb, "OnDisable", false);
+                        if (c is MonoBehaviour mb && mb.awoken && mb.enabled && c.gameObject.activeInHierarchy) Call(mb, "OnDisable");
                         c.destroyed = true;
                         c.gameObject.components.Remove(c);
                     }
@@ -188,7 +188,7 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children.ToList()) DestroyObject(child.gameObject);
             if (go.activeInHierarchy)
                 foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>())
-                    if (mb.awoken && mb.enabled) Call(mb, "OnDisable", false);
+                    if (mb.awoken && mb.enabled) Call(mb, "OnDisable");
             foreach (Component c in go.components) c.destroyed = true;
             go.destroyed = true;
             go.transform.parent = null;

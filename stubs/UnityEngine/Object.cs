@@ -132,7 +132,7 @@ namespace UnityEngine
         public void SendMessage(string methodName)
         {
             foreach (Component c in components.ToArray())
-                if (c is MonoBehaviour mb) Host.Call(mb, methodName, false);
+                if (c is MonoBehaviour mb) Host.Call(mb, methodName);
         }
 
         public static GameObject Find(string name)
@@ -157,7 +157,7 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -176,11 +176,7 @@ namespace UnityEngine
             }
         }
 
-        public void SetParent(Transform newParent) { parent = newParent; }
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
         public void Rotate(Vector3 eulers) { rotation = rotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z); }
     }
 
@@ -196,7 +192,7 @@ namespace UnityEngine
                 if (enabledFlag == value) return;
                 enabledFlag = value;
                 if (this is MonoBehaviour mb && gameObject.activeInHierarchy && mb.awoken)
-                    Host.Call(mb, value ? "OnEnable" : "OnDisable", false);
+                    Host.Call(mb, value ? "OnEnable" : "OnDisable");
             }
         }
     }
