@@ -16,7 +16,6 @@ namespace UnityEngine.Purchasing
     public class Product
     {
         public string id;
-        public ProductType type;
         public ProductMetadata metadata = new ProductMetadata();
     }
 
@@ -41,7 +40,7 @@ namespace UnityEngine.Purchasing
         internal readonly ProductCollection products = new ProductCollection();
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            products.all.Add(new Product { id = id, type = type });
+            products.all.Add(new Product { id = id });
             return this;
         }
     }
