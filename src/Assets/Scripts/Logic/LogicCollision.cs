@@ -350,7 +350,7 @@ public class LogicCollision : MonoBehaviour
         graphics.ExecuteCardAnimationForThisCardData(enemyCard, new CardAnimationInstruction(CardGraphics.AnimationType.HEALTH_TEXT_DECREASE, delay));
     }
 
-    void Reborn(CardData cardData, float delay)
+    public void Reborn(CardData cardData, float delay)
     {
         levelControl.cards.ChangeCardDataOnReborn(cardData);
         graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.CHANGED, delay));
@@ -371,7 +371,7 @@ public class LogicCollision : MonoBehaviour
     }
 
     // up to the maximum, or beyond it; never down
-    protected void Heal(CardData characterCard, int amount, bool overMaximum)
+    public void Heal(CardData characterCard, int amount, bool overMaximum)
     {
         int limit = overMaximum ? int.MaxValue : characterCard.maxHealth;
         characterCard.health = Mathf.Max(characterCard.health, Mathf.Min(characterCard.health + amount, limit));
@@ -387,7 +387,7 @@ public class LogicCollision : MonoBehaviour
         return name.EndsWith("BIG") || name.EndsWith("LARGE") ? strength * bigCardMultiplier : strength;
     }
 
-    void Poison(CardData cardData, int moves)
+    public void Poison(CardData cardData, int moves)
     {
         if (cardData.cardType != CARDS.CardType.CHARACTER && cardData.cardType != CARDS.CardType.ENEMY)
         {

@@ -17,7 +17,6 @@ public class LogicPowers : MonoBehaviour
     LevelControl levelControl;
     POWERS powers;
     Graphics1 graphics;
-    CARDS cards;
     LogicHelperMethods logicHelperMethods;
 
     void Awake()
@@ -25,7 +24,6 @@ public class LogicPowers : MonoBehaviour
         levelControl = GetComponent<LevelControl>();
         powers = GetComponent<POWERS>();
         graphics = GetComponent<Graphics1>();
-        cards = GetComponent<CARDS>();
         logicHelperMethods = GetComponent<LogicHelperMethods>();
     }
 
@@ -112,16 +110,13 @@ public class LogicPowers : MonoBehaviour
     // false when the power has nothing to act on yet: it stays charged
     bool ActivatePower(PowerData powerData)
     {
-        LogicData logicData = levelControl.logicData;
-        CardData character = logicData.characterCardData;
+        CardData character = levelControl.logicData.characterCardData;
         int strength = powerData.powerStrength;
 
         switch (powerData.powerID)
         {
             case 0: // regeneration
-                character.health = Mathf.Min(character.maxHealth, character.health + strength);
-                graphics.ExecuteCardAnimationForThisCardData(character, new CardAnimationInstruction(CardGraphics.AnimationType.HEALING_EFFECT));
-                graphics.ExecuteCardAnimationForThisCardData(character, new CardAnimationInstruction(CardGraphics.AnimationType.HEALTH_TEXT_INCREASE));
+                levelControl.logicCollision.Heal(character, strength, false);
                 return true;
             case 2: // sharpening
                 if (character.mainWeaponAttackValue <= 0)
@@ -144,23 +139,16 @@ public class LogicPowers : MonoBehaviour
                 {
                     return false;
                 }
-                CardData enemyToGold = enemies[Random.Range(0, enemies.Count)];
-                cards.ChangeCardDataOnReborn(enemyToGold);
-                graphics.ExecuteCardAnimationForThisCardData(enemyToGold, new CardAnimationInstruction(CardGraphics.AnimationType.CHANGED));
+                levelControl.logicCollision.Reborn(enemies[Random.Range(0, enemies.Count)], 0);
                 return true;
             case 6: // shield
                 character.maxHealth += strength;
-                character.health = character.maxHealth;
-                graphics.ExecuteCardAnimationForThisCardData(character, new CardAnimationInstruction(CardGraphics.AnimationType.HEALING_EFFECT));
-                graphics.ExecuteCardAnimationForThisCardData(character, new CardAnimationInstruction(CardGraphics.AnimationType.HEALTH_TEXT_INCREASE));
+                levelControl.logicCollision.Heal(character, character.maxHealth, false);
                 return true;
             case 7: // poison cloud
                 foreach (CardData enemy in GetAllEnemies())
                 {
-                    enemy.currentEffect = CardData.CardCurrentEffect.POISONED;
-                    enemy.poisonTimer = strength;
-                    enemy.wasPoisonedOnThisStep = true;
-                    graphics.ExecuteCardAnimationForThisCardData(enemy, new CardAnimationInstruction(CardGraphics.AnimationType.POISON_HIT));
+                    levelControl.logicCollision.Poison(enemy, strength);
                 }
                 return true;
         }
