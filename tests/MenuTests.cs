@@ -241,6 +241,36 @@ public class MenuTests
         }
     }
 
+    [Fact]
+    public void StoreProductsAreDeclinedUnlessTheTestAnswersPaid()
+    {
+        using (Game game = new Game().Seed(d => { d.totalGoldInPosession = 10; d.data5 = 1; }))
+        {
+            game.Start();
+            game.Run("press MainMenuStore2IconClicked", "press BuyProductID 10000_gold", "press BuyProductID constant_gold_bonus");
+            Assert.Equal(10, game.Data.totalGoldInPosession);
+            Assert.Equal(0, (int)game.Data.data2);
+            Assert.False(game.Menu.purchaseConfirmationPanel.activeSelf);
+
+            UnityEngine.Purchasing.UnityPurchasing.AnswerPaidInThisTest();
+            game.Run("press BuyProductID 10000_gold");
+            Assert.Equal(10010, game.Data.totalGoldInPosession);
+            Assert.Equal("10000", game.Text(game.Menu.purchaseText));
+            Assert.Equal("COIN_1", game.Sprite(game.Menu.purchaseCurrencySprite));
+            game.Run("press BuyProductID 50_emeralds");
+            Assert.Equal(51, game.Data.data5);
+            Assert.Equal("50", game.Text(game.Menu.purchaseText));
+            Assert.True(game.Menu.purchaseConfirmationPanel.activeSelf);
+            Assert.True(game.Menu.store2NoAdsButton.activeSelf);
+            game.Run("press BuyProductID constant_gold_bonus");
+            Assert.False(game.Menu.store2NoAdsButton.activeSelf);
+
+            game.Start(); // saved
+            Assert.Equal(10010, game.Data.totalGoldInPosession);
+            Assert.Equal(1, (int)game.Data.data2);
+        }
+    }
+
     static string CaptureStandardError(Action action)
     {
         System.IO.TextWriter error = Console.Error;

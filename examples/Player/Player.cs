@@ -41,7 +41,7 @@ public class Player
         }
         switch (words[0])
         {
-            case "press": Press(words[1], words.Length > 2 ? int.Parse(words[2]) : (int?)null); break;
+            case "press": Press(words[1], words.Length > 2 ? words[2] : null); break;
             case "key": Input.PressKey(Enum.Parse<KeyCode>(words[1], true)); Host.Frame(); break;
             case "swipe": Swipe(words[1]); break;
             case "tap": Touch(int.Parse(words[1]), int.Parse(words[2]), Host.frameTime); break;
@@ -54,19 +54,20 @@ public class Player
         Host.RunSeconds(secondsAfterCommand);
     }
 
-    // what a UI button's click does: the public method on the GameManager's components
-    void Press(string methodName, int? argument)
+    // what a UI button's click does: the public method on the GameManager's components, with a number or a word
+    void Press(string methodName, string argument)
     {
+        object value = argument == null ? null : int.TryParse(argument, out int number) ? number : argument;
         foreach (Type type in Scene.gameManagerComponents)
         {
-            MethodInfo method = type.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public, argument.HasValue ? new[] { typeof(int) } : Type.EmptyTypes);
+            MethodInfo method = type.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public, value == null ? Type.EmptyTypes : new[] { value.GetType() });
             if (method == null)
             {
                 continue;
             }
             try
             {
-                method.Invoke(Scene.gameManager.GetComponent(type), argument.HasValue ? new object[] { argument.Value } : null);
+                method.Invoke(Scene.gameManager.GetComponent(type), value == null ? null : new[] { value });
             }
             catch (TargetInvocationException e)
             {
