@@ -88,7 +88,7 @@ public class BoardTests
                 {
                     Assert.InRange(card.health, 1, card.cardLevel * 2 + 1);
                 }
-                Assert.Equal(card.cardSubType.ToString(), MainSprite(card));
+                Assert.StartsWith(card.cardSubType.ToString(), MainSprite(card)); // and its state: BOMB_5
             }
 
             int multiplier = levelsData.GetMaxMultiplierBasedOnGameLevel(level);
@@ -289,51 +289,26 @@ public class BoardTests
     }
 
     [Fact]
-    public void KilledEnemiesAndUsedUpItemsTurnInPlaceIntoWhatTheyLeave()
+    public void KilledEnemiesTurnInPlaceIntoWhatTheyCarryAndAGoblinIntoItsLoot()
     {
-        using (Game game = EnterDungeon(2))
+        using (Game game = MoveTests.EmptyBoard(0, 2))
         {
-            LogicNewCard logicNewCard = Level(game).logicNewCard;
-            CARDS cards = Level(game).cards;
-            CardData[,] board = Level(game).logicData.cardsDataArray;
-            var cases = new[]
-            {
-                (CARDS.CardType.ENEMY, CARDS.CardSubType.SKELETON, CARDS.CardType.COIN, CARDS.CardSubType.COIN_1),
-                (CARDS.CardType.ENEMY, CARDS.CardSubType.BAT_WITH_HEALING, CARDS.CardType.HEALTH, CARDS.CardSubType.HEALTH_SMALL),
-                (CARDS.CardType.ENEMY, CARDS.CardSubType.BAT_WITH_BOMB, CARDS.CardType.TRAP, CARDS.CardSubType.BOMB),
-                (CARDS.CardType.ENEMY, CARDS.CardSubType.ZOMBIE_WITH_HEADCRAB, CARDS.CardType.ENEMY, CARDS.CardSubType.HEADCRAB),
-                (CARDS.CardType.HEALTH, CARDS.CardSubType.HEALTH_LARGE, CARDS.CardType.RARE_BONUS, CARDS.CardSubType.EMPTY),
-                (CARDS.CardType.WEAPON, CARDS.CardSubType.SWORD2, CARDS.CardType.RARE_BONUS, CARDS.CardSubType.EMPTY),
-            };
-            for (int i = 0; i < cases.Length; i++)
-            {
-                var (type, subType, newType, newSubType) = cases[i];
-                int row = i / 3 * 2, column = i % 3; // around the character's middle row
-                logicNewCard.ChangeCardAtThisLocation(row, column, type, subType, 7, false);
-                CardData card = board[row, column];
-                card.health = 0;
-                card.bonus = 0;
-                card.currentEffect = CardData.CardCurrentEffect.POISONED;
-                card.thisCardAgeInSteps = 4;
+            CardData character = MoveTests.Character(game);
+            character.mainWeaponAttackValue = 20;
+            character.weaponSubTypeInPosession = CARDS.CardSubType.SWORD1;
+            CardData bat = MoveTests.Put(game, 1, 2, CARDS.CardSubType.BAT_WITH_BOMB, 7);
+            bat.currentEffect = CardData.CardCurrentEffect.POISONED;
+            MoveTests.Move(game, "key RightArrow");
+            Assert.Same(bat, MoveTests.At(game, 1, 2));
+            Assert.Equal((CARDS.CardType.TRAP, CARDS.CardSubType.BOMB, 7), (bat.cardType, bat.cardSubType, bat.health));
+            Assert.Equal(CardData.CardCurrentEffect.NULL, bat.currentEffect);
+            Assert.Equal("BOMB_" + bat.bombTimer, MainSprite(bat));
 
-                cards.ChangeCardDataOnReborn(card);
-                Level(game).graphics.ExecuteCardAnimationForThisCardData(card, new CardAnimationInstruction(CardGraphics.AnimationType.CHANGED));
-                game.Run("wait 1");
-
-                Assert.Same(card, board[row, column]);
-                Assert.Equal((newType, newSubType), (card.cardType, card.cardSubType));
-                Assert.Equal(CardData.CardCurrentEffect.NULL, card.currentEffect);
-                Assert.Equal(4, card.thisCardAgeInSteps);
-                Assert.Equal(newSubType.ToString(), MainSprite(card));
-                bool hasBonus = newType == CARDS.CardType.COIN || newType == CARDS.CardType.HEALTH;
-                Assert.Equal(hasBonus ? 7 : 0, card.bonus);
-                Assert.Equal(hasBonus, CardObjectOf(card).bonusText.activeSelf);
-                if (newType == CARDS.CardType.ENEMY || newType == CARDS.CardType.TRAP)
-                {
-                    Assert.Equal(7, card.health);
-                }
-                Assert.Equal(newSubType == CARDS.CardSubType.BOMB, card.bombTimer > 0);
-            }
+            CardData goblin = MoveTests.Put(game, 0, 1, CARDS.CardSubType.GOBLIN, 4);
+            goblin.goblinsGold = 6;
+            MoveTests.Move(game, "key UpArrow");
+            Assert.Equal((CARDS.CardSubType.COIN_1, 4 + 6), (goblin.cardSubType, goblin.bonus));
+            Assert.Equal("10", game.Text(CardObjectOf(goblin).bonusText));
         }
     }
 

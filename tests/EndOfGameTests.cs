@@ -43,10 +43,11 @@ public class EndOfGameTests
             Assert.Equal("120", game.Text(game.Menu.gameOverScores[1]));
             Assert.NotEqual(game.Menu.gameOverNames[0].GetComponent<TextMesh>().color, game.Menu.gameOverNames[1].GetComponent<TextMesh>().color);
 
+            game.Data.thisDungeonHighScore[2] = 120; // as that game's moves set it
             game.Run("press GameOverRestartLevel");
             DieWithScore(game, 30);
-            Assert.True(game.Menu.SendingScorePanel.activeSelf || game.Menu.LeaderboardPanel.activeSelf);
-            Assert.Equal("120", game.Text(game.Menu.gameOverScores[1])); // the player's best stays
+            Assert.Equal(game.Translation(114) + " 120", game.Text(game.Menu.gameOverPreviousHighScoreText1)); // the restarted game's high score
+            Assert.True(game.Menu.LeaderboardPanel.activeSelf);
         }
     }
 
@@ -70,7 +71,7 @@ public class EndOfGameTests
     }
 
     [Fact]
-    public void RatePanelIsNotShownWhenRestartingInBattle()
+    public void RatePanelShowsOnceAfterARestartWhenItsConditionsHold()
     {
         Environment.SetEnvironmentVariable("UNITY_INTERNET_REACHABLE", "1");
         try
@@ -78,10 +79,18 @@ public class EndOfGameTests
             using (Game game = BoardTests.EnterDungeon(2))
             {
                 game.Data.totalGoldEarned = 8000;
+                DieWithScore(game, 300);
+                game.Run("press GameOverRestartLevel");
+                Assert.False(game.Menu.rateTheGamePanel.activeSelf); // too little gold in the game
                 DieWithScore(game, 500);
                 game.Run("press GameOverRestartLevel");
-                Assert.False(game.Menu.rateTheGamePanel.activeSelf); // MenuManager asks for a rating only outside the battle
+                Assert.True(game.Menu.rateTheGamePanel.activeSelf);
                 Assert.Equal(LevelControl.GameState.WAITING, Level(game).gameState);
+                game.Run("press RatePanelNoButton");
+                Assert.False(game.Menu.rateTheGamePanel.activeSelf);
+                DieWithScore(game, 500);
+                game.Run("press GameOverRestartLevel");
+                Assert.False(game.Menu.rateTheGamePanel.activeSelf); // shown once
             }
         }
         finally

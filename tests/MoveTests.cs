@@ -348,11 +348,14 @@ public class MoveTests
         {
             CardData character = Character(game);
             Put(game, 1, 2, CARDS.CardSubType.FOLDING_SPIKES_POISONED, 3).trapSpikesAreActive = true;
+            CardData spikes = Put(game, 0, 0, CARDS.CardSubType.FOLDING_SPIKES, 3);
             Move(game, "key RightArrow");
             Assert.Equal((9, CardData.CardCurrentEffect.POISONED), (character.health, character.currentEffect));
+            Assert.Equal("FOLDING_SPIKES_ACTIVE", ObjectOf(spikes).mainSprite.GetComponent<SpriteRenderer>().sprite.name);
 
             MoveOnto(game, "key LeftArrow", 1, 1, CARDS.CardSubType.FOLDING_SPIKES, 3);
             Assert.Equal(9 - 1, character.health); // the poison only
+            Assert.Equal("FOLDING_SPIKES", ObjectOf(spikes).mainSprite.GetComponent<SpriteRenderer>().sprite.name);
         }
     }
 
@@ -370,6 +373,7 @@ public class MoveTests
             MoveOnto(game, "key DownArrow", 1, 1);
             MoveOnto(game, "key UpArrow", 0, 1);
             Assert.Equal(1, bomb.bombTimer);
+            Assert.Equal("BOMB_1", ObjectOf(bomb).mainSprite.GetComponent<SpriteRenderer>().sprite.name);
             CardData diagonal = Put(game, 2, 1, CARDS.CardSubType.PIG, 5);
             MoveOnto(game, "key DownArrow", 1, 1);
             Assert.Equal(new[] { EMPTY, CARDS.CardSubType.PIG, EMPTY }, new[] { bomb.cardSubType, pig.cardSubType, coin.cardSubType });
@@ -468,6 +472,7 @@ public class MoveTests
             Assert.Equal(12 - 2, character.health);
             Assert.InRange(coin.bonus, 6, 8);
             Assert.True(At(game, 2, 0).goblinsGold > 0);
+            Assert.Equal("GOBLIN_1", ObjectOf(At(game, 2, 0)).mainSprite.GetComponent<SpriteRenderer>().sprite.name);
 
             character.mainWeaponAttackValue = 3;
             character.weaponSubTypeInPosession = CARDS.CardSubType.SWORD1;
@@ -476,6 +481,21 @@ public class MoveTests
             Assert.Equal(5, vampire.health);
             Assert.NotEqual((2, 2), (vampire.row, vampire.column));
             AssertCell(game, vampire, vampire.row, vampire.column);
+
+            // the evil thief shoots: an arrow's trail flies from the character to the thief and is gone once there
+            CardData thief = Put(game, 0, 0, CARDS.CardSubType.EVIL_THIEF, 5);
+            Put(game, 1, 1, EMPTY, 0);
+            Random.InitState(1); // a move on which he shoots: half of them
+            Input.PressKey(KeyCode.LeftArrow);
+            GameObject arrow = null;
+            for (int frame = 0; frame < 120 && arrow == null; frame++)
+            {
+                Host.Frame();
+                arrow = Host.AllObjects.FirstOrDefault(o => o.name == "ArrowTrailPrefab(Clone)");
+            }
+            Assert.Same(ObjectOf(thief).gameObject, arrow.GetComponent<MoveGamobjectToTarget>().target);
+            game.Run("wait 1");
+            Assert.DoesNotContain(Host.AllObjects, o => o.name == "ArrowTrailPrefab(Clone)");
         }
     }
 

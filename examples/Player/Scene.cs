@@ -27,7 +27,7 @@ public static class Scene
     static readonly Type[] sceneOnlyComponents =
     {
         typeof(Version), typeof(SharpText), typeof(ConstantRotation), typeof(SetSortingLayerForMeshRednerer),
-        typeof(ParticleAttractorSpeed), typeof(ParticleAttractorTime), typeof(MoveGamobjectToTarget)
+        typeof(ParticleAttractorSpeed), typeof(ParticleAttractorTime)
     };
 
     // placeholders that the scripts treat as parts of another object: the scene holds them as its children
@@ -55,6 +55,11 @@ public static class Scene
         GameObject unlocked = new GameObject("BasicUnlockedPrefab");
         AddRenderComponents(new GameObject("Text") { transform = { parent = unlocked.transform } });
         Host.RegisterPrefab("Prefabs/AchievementsAndUnlocks/BasicUnlockedPrefab", unlocked);
+        GameObject arrowTrail = new GameObject("ArrowTrailPrefab");
+        arrowTrail.AddComponent<ParticleSystem>();
+        arrowTrail.AddComponent<TrailRenderer>();
+        arrowTrail.AddComponent<MoveGamobjectToTarget>();
+        Host.RegisterPrefab("Prefabs/ArrowTrailPrefab", arrowTrail);
         Host.EndPrefab();
 
         Host.BeginScene();

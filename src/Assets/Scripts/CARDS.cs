@@ -279,6 +279,11 @@ public class CARDS : MonoBehaviour
             newLevel = cardData.cardLevel;
         }
 
+        int goblinsGold = cardData.goblinsGold;
         levelControl.logicNewCard.ChangeCardAtThisLocation(cardData.row, cardData.column, newType, newSubType, newLevel, true);
+        if (newType == CardType.COIN)
+        {
+            cardData.bonus += goblinsGold; // a goblin leaves the gold it stole too
+        }
     }
 }

@@ -69,6 +69,7 @@ public class CardGraphics : MonoBehaviour
 
     const float moveSpeed = 10f; // units a second
     const float arrowShowTime = 3f; // and a message's
+    const int goblinSpritesWithLoot = 3; // GOBLIN_1..3: a bigger bag with each robbery
     static readonly Color usualFrameColor = Color.white;
     static readonly Color pointedFrameColor = new Color(1f, 0.9f, 0.5f);
     static readonly Color quedFrameColor = new Color(0.5f, 1f, 0.5f);
@@ -117,9 +118,29 @@ public class CardGraphics : MonoBehaviour
         }
         else
         {
-            sprite = Resources.Load<Sprite>("Textures/Cards/" + thisCardData.cardSubType.ToString());
+            sprite = Resources.Load<Sprite>("Textures/Cards/" + GetSpriteNameShowingThisCardsState());
         }
         mainSprite.GetComponent<SpriteRenderer>().sprite = sprite;
+    }
+
+    // a bomb shows its timer, folding spikes whether they are up, a goblin how often it has robbed
+    string GetSpriteNameShowingThisCardsState()
+    {
+        string subTypeName = thisCardData.cardSubType.ToString();
+        if (levelControl.cards.BombsList.Contains(thisCardData.cardSubType))
+        {
+            return subTypeName + "_" + thisCardData.bombTimer;
+        }
+        if ((thisCardData.cardSubType == CARDS.CardSubType.FOLDING_SPIKES || thisCardData.cardSubType == CARDS.CardSubType.FOLDING_SPIKES_POISONED)
+            && thisCardData.trapSpikesAreActive)
+        {
+            return subTypeName + "_ACTIVE";
+        }
+        if (thisCardData.cardSubType == CARDS.CardSubType.GOBLIN && thisCardData.goblinNumberOfSuccessfulRoberies > 0)
+        {
+            return subTypeName + "_" + Mathf.Min(thisCardData.goblinNumberOfSuccessfulRoberies, goblinSpritesWithLoot);
+        }
+        return subTypeName;
     }
 
     // a blind character sees only the backs of the other cards
@@ -224,6 +245,9 @@ public class CardGraphics : MonoBehaviour
             case AnimationType.MOVE:
                 yield return MoveToTheCellOfThisCard();
                 break;
+            case AnimationType.ARROW_TRAIL_FROM_CHARACTER_TO_TARGET:
+                yield return ShootArrowTrailAtThisCard(animationInstruction.cardData1, animationInstruction.particleTravelTime);
+                break;
             default:
                 RefreshTexts();
                 break;
@@ -235,6 +259,24 @@ public class CardGraphics : MonoBehaviour
         arrow.SetActive(true);
         yield return new WaitForSeconds(arrowShowTime);
         arrow.SetActive(false);
+    }
+
+    // the arrow's trail flies from this card to the target card and is gone once it has arrived
+    IEnumerator ShootArrowTrailAtThisCard(CardData targetCardData, float travelTime)
+    {
+        GameObject arrowTrail = (GameObject)Instantiate(Resources.Load("Prefabs/ArrowTrailPrefab"), GetComponent<Transform>().position, Quaternion.identity);
+        MoveGamobjectToTarget moveGamobjectToTarget = arrowTrail.GetComponent<MoveGamobjectToTarget>();
+        moveGamobjectToTarget.timeToMove = travelTime;
+        foreach (GameObject cardObject in Graphics1.cardsGameObjectList)
+        {
+            if (cardObject != null && cardObject.GetComponent<CardGraphics>().thisCardData == targetCardData)
+            {
+                moveGamobjectToTarget.target = cardObject;
+            }
+        }
+
+        yield return new WaitForSeconds(travelTime);
+        Destroy(arrowTrail);
     }
 
     IEnumerator MoveToTheCellOfThisCard()

@@ -3371,7 +3371,7 @@ public class MenuManager : MonoBehaviour
         adsPanel.SetActive(false);
         levelControl.graphics.KillAllCardObjectsQuicklyAndRmoveFromList();
         levelControl.StartOrRestart(levelControl.currentLevel);
-
+        previoushighScoreAtThisLevel = gameAndCharacterData.thisDungeonHighScore[currentGameLevel - 1];
 
         ShowRateGameIfConditionsAreMet(levelGoldSnapshot);
     }
@@ -3614,7 +3614,7 @@ public class MenuManager : MonoBehaviour
             PlayerPrefs.Save();
         }
 
-        if(rateMyAppWasShownBool == false && gameAndCharacterData.totalGoldEarned > 7000 && goldEarned > 450 && TestForInternet.IsInternetReachable() == true && currentGameLevel > 1 && activeScreen != battleScreen)
+        if(rateMyAppWasShownBool == false && gameAndCharacterData.totalGoldEarned > 7000 && goldEarned > 450 && TestForInternet.IsInternetReachable() == true && currentGameLevel > 1)
         {
             Analytics.CustomEvent("PleaseRateWindowShown");
             PlayerPrefs.SetInt("rateMyAppWasShownBoolPref", 1);
