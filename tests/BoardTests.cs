@@ -184,7 +184,9 @@ public class BoardTests
             Assert.NotEqual(texts.translationsArray[1160, 13], name);
             Assert.NotEqual(texts.translationsArray[1160, 13], description);
             Assert.Equal(name, game.Text(game.Menu.cardInfoPanelNameText));
-            Assert.Equal(description, game.Text(game.Menu.cardInfoPanelDescriptionText));
+            string[] descriptionLines = game.Text(game.Menu.cardInfoPanelDescriptionText).Split('\n');
+            Assert.Equal(description, string.Join(" ", descriptionLines)); // wrapped to the panel
+            Assert.All(descriptionLines, line => Assert.InRange(line.Length, 1, game.Menu.cardInfoPanelDescriptionText.GetComponent<Wrapping>().maxNumberOfSymbolsInALine));
             Assert.Equal(name, game.Text(CardObjectOf(card).nameText));
 
             game.Run("press cardInfoPanelClose");

@@ -190,6 +190,10 @@ public class MenuTests
             game.Run("press LanguageRUbuttonPressed", "press LanguageScreenBackButtonClicked", "key Escape");
             Assert.Equal(game.Menu.translationData.translationsArray[107, 11], game.Text(game.Menu.signInNameText));
             Assert.NotEqual(game.Menu.translationData.translationsArray[107, 10], game.Text(game.Menu.signInNameText));
+            game.Run("press MainMenuPlayButtonPressed"); // the scene's labels too
+            Assert.Equal(game.Translation(901), game.Text(game.Menu.dungeonNameTexts[0]));
+            game.Run("key Escape", "press mainScreenClickOnAchievements");
+            Assert.Equal(game.Translation(1009), game.Text(game.Menu.achievementsNames[8]));
         }
     }
 

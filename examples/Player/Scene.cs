@@ -36,7 +36,8 @@ public static class Scene
         ("LogInPanel", "gameOverWithScorePanel"), ("SendingScorePanel", "gameOverWithScorePanel"),
         ("LeaderboardPanel", "gameOverWithScorePanel"), ("hiddenAccountPanel", "gameOverWithScorePanel"),
         ("leaderboardLoginPanel", "leaderboardScreen"), ("leaderboardLoadingPanel", "leaderboardScreen"),
-        ("preferencesLogInToSaveOrLoadPanel", "preferencesScreen")
+        ("preferencesLogInToSaveOrLoadPanel", "preferencesScreen"),
+        ("gameOverNoInternetConnectionText", "SendingScorePanel"), ("leaderboardNoInternetConntectionText", "leaderboardLoadingPanel")
     };
 
     public static GameObject gameManager;
@@ -92,22 +93,50 @@ public static class Scene
             text.AddComponent<SharpTextOnStart>().textMesh = text.GetComponent<TextMesh>();
         }
 
-        GameObject translated = Placeholder("TextController111", null);
-        translated.AddComponent<TextController111>().textCode = 1160;
-        translated.AddComponent<Wrapping>().maxNumberOfSymbolsInALine = 20;
+        // the scene's labels: each shows its text's code in the language and lies on its screen
+        AddLabels(menuManager.dungeonNameTexts, 5, 901, menuManager.selectDungeonScreen);
+        AddLabels(menuManager.dungeonNameTexts2, 4, 906, menuManager.selectDungeonScreen2);
+        AddLabels(menuManager.achievementsNames, 9, 1001, menuManager.achievementsScreen);
+        menuManager.cardInfoPanelDescriptionText.AddComponent<Wrapping>().maxNumberOfSymbolsInALine = 28;
+
         foreach (Type type in sceneOnlyComponents)
         {
             GameObject holder = Placeholder(type.Name, null);
             holder.AddComponent<ParticleSystem>();
             Component component = holder.AddComponent(type);
-            FillEmptyFields(component, null);
+            // the values the scene gives them; the particles below the board fly up to the gold counter
             if (component is SharpText sharpText)
             {
                 sharpText.textMesh = holder.GetComponent<TextMesh>();
+                sharpText.sizeInUnits = 3f;
             }
+            else if (component is ConstantRotation constantRotation)
+            {
+                constantRotation.degreesInSecond = 90f;
+            }
+            else if (component is ParticleAttractorSpeed attractorSpeed)
+            {
+                attractorSpeed.target = menuManager.goldText.transform;
+                holder.transform.position = new Vector3(0, -4f, 0);
+            }
+            else if (component is ParticleAttractorTime attractorTime)
+            {
+                attractorTime.target = menuManager.goldText.transform;
+                holder.transform.position = new Vector3(0, -4f, 0);
+            }
+            FillEmptyFields(component, null);
         }
         Host.EndScene();
         return menuManager;
+    }
+
+    static void AddLabels(GameObject[] labels, int count, int firstTextCode, GameObject screen)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            labels[i].transform.parent = screen.transform;
+            labels[i].AddComponent<TextController111>().textCode = firstTextCode + i;
+        }
     }
 
     static GameObject BuildCardPrefab()
