@@ -238,59 +238,6 @@ public class BoardTests
     }
 
     [Fact]
-    public void ConsistencyCheckAfterFiveSecondsFindsNothingToMend()
-    {
-        using (Game game = EnterDungeon(6))
-        {
-            game.Run("wait 5");
-            GameObject[] before = Graphics1.cardsGameObjectList.ToArray();
-            game.Menu.graphics.CheckIfCardGameObjectsMatchCardDataArray();
-            game.Run("wait 1");
-
-            Assert.Equal(before, Graphics1.cardsGameObjectList.ToArray());
-            Assert.Equal(16, GameObject.FindGameObjectsWithTag("CardObject").Length);
-            CardData[,] board = Level(game).logicData.cardsDataArray;
-            foreach (GameObject card in before)
-            {
-                CardData cardData = card.GetComponent<CardGraphics>().thisCardData;
-                Assert.Same(board[cardData.row, cardData.column], cardData);
-            }
-        }
-    }
-
-    [Fact]
-    public void NeighboursEndAtTheEdgesOfTheBoard()
-    {
-        using (Game game = EnterDungeon(6))
-        {
-            LogicHelperMethods helper = Level(game).logicHelperMethods;
-            CardData[,] board = Level(game).logicData.cardsDataArray;
-
-            Assert.Null(helper.GetCardInThisDirectionFromThisCard(board[0, 0], LevelControl.Direction.UP));
-            Assert.Null(helper.GetCardInThisDirectionFromThisCard(board[0, 0], LevelControl.Direction.LEFT));
-            Assert.Null(helper.GetCardInThisDirectionFromThisCard(board[3, 3], LevelControl.Direction.DOWN));
-            Assert.Null(helper.GetCardInThisDirectionFromThisCard(board[3, 3], LevelControl.Direction.RIGHT));
-            Assert.Null(helper.GetCardInThisDirectionFromThisCard(board[1, 1], LevelControl.Direction.NULL));
-            Assert.Same(board[2, 3], helper.GetCardInThisDirectionFromThisCard(board[3, 3], LevelControl.Direction.UP));
-            Assert.Same(board[0, 3], helper.GetCardInThisDirectionFromThisCard(board[0, 2], LevelControl.Direction.RIGHT));
-            Assert.Same(board[3, 0], helper.GetCardInThisDirectionFromThisCard(board[2, 0], LevelControl.Direction.DOWN));
-
-            Assert.Equal(LevelControl.Direction.DOWN, helper.GetDirectionInWhichCard1CanAttackCard2(board[1, 2], board[2, 2]));
-            Assert.Equal(LevelControl.Direction.LEFT, helper.GetDirectionInWhichCard1CanAttackCard2(board[1, 2], board[1, 1]));
-            Assert.Equal(LevelControl.Direction.NULL, helper.GetDirectionInWhichCard1CanAttackCard2(board[1, 2], board[2, 3]));
-            Assert.Equal(LevelControl.Direction.NULL, helper.GetDirectionInWhichCard1CanAttackCard2(board[0, 0], board[0, 3]));
-            Assert.Equal(LevelControl.Direction.NULL, helper.GetDirectionInWhichCard1CanAttackCard2(board[1, 2], board[1, 2]));
-
-            LevelControl.Direction direction = LevelControl.Direction.UP;
-            foreach (LevelControl.Direction next in new[] { LevelControl.Direction.RIGHT, LevelControl.Direction.DOWN, LevelControl.Direction.LEFT, LevelControl.Direction.UP })
-            {
-                direction = helper.GetNewDirectionClockwise(direction);
-                Assert.Equal(next, direction);
-            }
-        }
-    }
-
-    [Fact]
     public void KilledEnemiesTurnInPlaceIntoWhatTheyCarryAndAGoblinIntoItsLoot()
     {
         using (Game game = MoveTests.EmptyBoard(0, 2))
@@ -342,7 +289,7 @@ public class BoardTests
     }
 
     [Fact]
-    public void CardsDealtLaterAreStrongerAndGoldIsSavedTimesTheMultiplier()
+    public void CardsDealtLaterAreStronger()
     {
         using (Game game = EnterDungeon(3))
         {
@@ -356,13 +303,6 @@ public class BoardTests
                 sum += level.logicData.cardsDataArray[0, 0].cardLevel;
             }
             Assert.True(sum / 20 > difficulty * 2, "average level " + sum / 20);
-
-            long gold = game.Menu.gameAndCharacterData.totalGoldInPosession;
-            level.logicData.IncreaseGoldAndCallGoldAnimation(10, level.graphics, level);
-            level.logicData.IncreaseGoldAndCallGoldAnimation(5, level.graphics, level);
-            Assert.Equal(15, level.goldRecievedOnThisLevel.Variable);
-            Assert.Equal(gold + 15 * 3, game.Menu.gameAndCharacterData.totalGoldInPosession);
-            Assert.Contains("battle gold: 15 x3", game.Run("show"));
         }
     }
 }

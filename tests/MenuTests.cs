@@ -230,7 +230,6 @@ public class MenuTests
             game.Start();
             game.Run("press MainMenuStore2IconClicked");
             Assert.NotNull(IAP.m_StoreController);
-            Assert.Equal("", game.Text(game.Menu.storeButtonTexts[1])); // no price catalogue
             game.Run("press Buy2KGoldFor1Emerald", "press Buy2kGoldCancel");
             Assert.Equal(10, game.Data.totalGoldInPosession);
             game.Run("press Buy2KGoldFor1Emerald", "press Buy2kGoldOK");

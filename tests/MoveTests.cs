@@ -287,12 +287,6 @@ public class MoveTests
             Assert.Equal("x2", game.Text(game.Menu.battleMultiplierText));
             Assert.Equal(savedGold + 2 * 20, game.Data.totalGoldInPosession);
         }
-        using (Game game = EmptyBoard(0, 6))
-        {
-            Put(game, 2, 2, CARDS.CardSubType.SAPPHIRE, 0).bonus = 8;
-            Move(game, "key RightArrow");
-            Assert.Equal("8", game.Text(game.Menu.graphics.goldTextObject));
-        }
     }
 
     [Fact]

@@ -12,10 +12,8 @@ namespace UnityEngine
 {
     public enum SystemLanguage
     {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
-        Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
-        Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
-        Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+        Belarusian, Dutch, English, French, German, Italian, Japanese, Korean, Polish, Portuguese, Russian,
+        Spanish, Swedish, Turkish, Ukrainian, ChineseSimplified, ChineseTraditional, Unknown
     }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
@@ -82,7 +80,6 @@ namespace UnityEngine
     {
         public static float deltaTime = Host.frameTime;
         public static float time;
-        public static int frameCount;
     }
 
     public static class Screen
@@ -104,8 +101,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Escape, UpArrow, DownArrow, LeftArrow, RightArrow, Return, Space, Backspace,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+        Escape, UpArrow, DownArrow, LeftArrow, RightArrow, P, Q
     }
 
     public enum TouchPhase { Began, Moved, Ended }

@@ -27,7 +27,7 @@ namespace UnityEngine
         public static void Reset()
         {
             sceneObjects.Clear(); coroutines.Clear(); toDestroy.Clear(); prefabs.Clear(); exceptions.Clear();
-            Time.time = 0; Time.frameCount = 0;
+            Time.time = 0;
             Input.Clear();
             PlayerPrefs.Reload();
             Resources.ClearCache();
@@ -101,8 +101,7 @@ namespace UnityEngine
             if (method == null) return;
             try
             {
-                object result = method.Invoke(target, null);
-                if (result is IEnumerator routine && name == "Start") target.StartCoroutine(routine);
+                method.Invoke(target, null);
             }
             catch (TargetInvocationException e) { Report(e.InnerException); }
         }
@@ -125,7 +124,6 @@ namespace UnityEngine
             object yielded = c.routine.Current;
             c.waitingFor = null;
             if (yielded is WaitForSeconds wait) c.resumeAt = Time.time + wait.seconds;
-            else if (yielded is Coroutine other) c.waitingFor = other;
             else if (yielded is IEnumerator nested) c.waitingFor = c.owner.StartCoroutine(nested);
             else c.resumeAt = Time.time;
         }
@@ -154,7 +152,6 @@ namespace UnityEngine
 
             DestroyPending();
             Input.EndFrame();
-            Time.frameCount++;
         }
 
         public static void RunSeconds(float seconds)

@@ -7,8 +7,6 @@ public class Achievements : MonoBehaviour
 {
     const int rubiesAchievementID = 6; // make rubies (or sapphires) out of three coins in a row
 
-    public int rubiesCreatedOnThisLevel;
-
     MenuManager menuManager;
     LevelControl levelControl;
 
@@ -31,12 +29,11 @@ public class Achievements : MonoBehaviour
         }
         SetProgress(7, GameAndCharacterData.GetNumberOfUnlocked(data.thisCharacterUnlocked) + GameAndCharacterData.GetNumberOfUnlocked(data.thisPowerUnlocked)
             + GameAndCharacterData.GetNumberOfUnlocked(data.thisDungeonUnlocked));
-        SetProgress(8, System.Linq.Enumerable.Max(data.thisDungeonHighScore));
+        SetProgress(8, Max(data.thisDungeonHighScore));
     }
 
     public void NullifyTemporaryCountersInTheBeginningOfTheGame()
     {
-        rubiesCreatedOnThisLevel = 0;
         GameAndCharacterData data = menuManager.gameAndCharacterData;
         SetProgress(0, data.achievementProgress[0] + 1);
         SetProgress(1, data.achievementProgress[1] + 1);
@@ -44,7 +41,6 @@ public class Achievements : MonoBehaviour
 
     public void RubiesCreated()
     {
-        rubiesCreatedOnThisLevel++;
         SetProgress(rubiesAchievementID, menuManager.gameAndCharacterData.achievementProgress[rubiesAchievementID] + 1);
     }
 
@@ -57,6 +53,16 @@ public class Achievements : MonoBehaviour
         {
             data.achievementUnlocked[achievementID] = true;
         }
+    }
+
+    static int Max(int[] values)
+    {
+        int max = 0;
+        foreach (int value in values)
+        {
+            max = Mathf.Max(max, value);
+        }
+        return max;
     }
 
     static int Sum(int[] values)

@@ -29,7 +29,17 @@ public class CloudSaveLoad : MonoBehaviour
         byte[] data = Encoding.UTF8.GetBytes(menuManager.gameAndCharacterData.ToJson());
         PlayGamesPlatform.Instance.CommitSavedGame(savedGameName, data, success =>
         {
-            if (success) saveSuccessful?.Invoke(); else saveFail?.Invoke();
+            if (success)
+            {
+                if (saveSuccessful != null)
+                {
+                    saveSuccessful();
+                }
+            }
+            else if (saveFail != null)
+            {
+                saveFail();
+            }
         });
     }
 
@@ -39,12 +49,18 @@ public class CloudSaveLoad : MonoBehaviour
         {
             if (savedGame == null)
             {
-                loadFail?.Invoke();
+                if (loadFail != null)
+                {
+                    loadFail();
+                }
                 return;
             }
             menuManager.gameAndCharacterData.LoadFromJson(Encoding.UTF8.GetString(savedGame.data));
             menuManager.gameAndCharacterData.SaveData();
-            loadSuccessful?.Invoke();
+            if (loadSuccessful != null)
+            {
+                loadSuccessful();
+            }
         });
     }
 }

@@ -26,13 +26,16 @@ public class GameAndCharacterData : SerializedData
 
     public int[] threePowersSelected = new int[3]; // power ids; 20 = empty slot
 
-    static string SaveFilePath { get { return Path.Combine(Application.persistentDataPath, "GameAndCharacterData.json"); } }
+    static string GetSaveFilePath()
+    {
+        return Path.Combine(Application.persistentDataPath, "GameAndCharacterData.json");
+    }
 
     public GameAndCharacterData()
     {
-        if (File.Exists(SaveFilePath))
+        if (File.Exists(GetSaveFilePath()))
         {
-            LoadFromJson(File.ReadAllText(SaveFilePath));
+            LoadFromJson(File.ReadAllText(GetSaveFilePath()));
         }
         else
         {
@@ -87,7 +90,7 @@ public class GameAndCharacterData : SerializedData
 
     public void SaveData()
     {
-        File.WriteAllText(SaveFilePath, ToJson());
+        File.WriteAllText(GetSaveFilePath(), ToJson());
     }
 
     // saved when a battle starts
@@ -104,7 +107,15 @@ public class GameAndCharacterData : SerializedData
 
     public static int GetNumberOfUnlocked(bool[] unlocked)
     {
-        return System.Array.FindAll(unlocked, isUnlocked => isUnlocked).Length;
+        int number = 0;
+        foreach (bool isUnlocked in unlocked)
+        {
+            if (isUnlocked)
+            {
+                number++;
+            }
+        }
+        return number;
     }
 
     public void FillThreeSelectedPowersArray()

@@ -28,11 +28,17 @@ public class PlayGameScript : MonoBehaviour
             if (success)
             {
                 playerName = PlayGamesPlatform.Instance.GetUserDisplayName();
-                loginSucessfull?.Invoke();
+                if (loginSucessfull != null)
+                {
+                    loginSucessfull();
+                }
             }
             else
             {
-                loginFailed?.Invoke();
+                if (loginFailed != null)
+                {
+                    loginFailed();
+                }
             }
         });
     }
@@ -59,12 +65,18 @@ public class PlayGameScript : MonoBehaviour
             {
                 if (data.PlayerScore.rank == 0)
                 {
-                    loadingGameOverDataFailedBecauseOfHiddenAccount?.Invoke();
+                    if (loadingGameOverDataFailedBecauseOfHiddenAccount != null)
+                    {
+                        loadingGameOverDataFailedBecauseOfHiddenAccount();
+                    }
                     return;
                 }
                 gameOverLeaderboardData = data;
                 gameOverNames = data.UserNames;
-                downloadingGameOverLeaderboardDataSuccessful?.Invoke();
+                if (downloadingGameOverLeaderboardDataSuccessful != null)
+                {
+                    downloadingGameOverLeaderboardDataSuccessful();
+                }
             });
         });
     }
@@ -77,7 +89,10 @@ public class PlayGameScript : MonoBehaviour
         {
             leaderboardTop15Data = data;
             leaderboardTopNames = data.UserNames;
-            downloadingLeaderboardDataSuccessful?.Invoke();
+            if (downloadingLeaderboardDataSuccessful != null)
+            {
+                downloadingLeaderboardDataSuccessful();
+            }
         });
     }
 }

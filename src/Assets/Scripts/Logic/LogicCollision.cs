@@ -194,7 +194,14 @@ public class LogicCollision : MonoBehaviour
         int freeRow = characterCard.row;
         int freeColumn = characterCard.column;
 
-        GameObject otherCardObject = Graphics1.cardsGameObjectList.Find(cardObject => cardObject.GetComponent<CardGraphics>().thisCardData == otherCard);
+        GameObject otherCardObject = null;
+        foreach (GameObject cardObject in Graphics1.cardsGameObjectList)
+        {
+            if (cardObject.GetComponent<CardGraphics>().thisCardData == otherCard)
+            {
+                otherCardObject = cardObject;
+            }
+        }
         Graphics1.cardsGameObjectList.Remove(otherCardObject);
         otherCardObject.GetComponent<CardGraphics>().AnimateCardDying(moveDelay);
         PutCardInThisCell(characterCard, otherCard.row, otherCard.column);
@@ -383,8 +390,16 @@ public class LogicCollision : MonoBehaviour
     protected virtual int GetPotionStrength(CardData potionCard)
     {
         int strength = potionCard.cardType == CARDS.CardType.HEALTH ? potionCard.bonus : potionCard.health;
-        string name = potionCard.cardSubType.ToString();
-        return name.EndsWith("BIG") || name.EndsWith("LARGE") ? strength * bigCardMultiplier : strength;
+        switch (potionCard.cardSubType)
+        {
+            case CARDS.CardSubType.HEALTH_LARGE:
+            case CARDS.CardSubType.GRADUAL_HEALTH_INCREASE_LARGE:
+            case CARDS.CardSubType.POISON_BOTTLE_BIG:
+            case CARDS.CardSubType.BLINDNESS_POTION_BIG:
+                return strength * bigCardMultiplier;
+            default:
+                return strength;
+        }
     }
 
     public void Poison(CardData cardData, int moves)

@@ -24,7 +24,7 @@ public class LogicNewCard : MonoBehaviour
     LogicHelperMethods logicHelperMethods;
     Graphics1 graphics;
 
-    void Awake()
+    protected virtual void Awake()
     {
         levelControl = GetComponent<LevelControl>();
         cards = GetComponent<CARDS>();
@@ -140,19 +140,19 @@ public class LogicNewCard : MonoBehaviour
     // where a rotating trap points before its first turn: _1 one way, _2_1 both ways of a line, _2_2 a corner, _3 three ways
     LevelControl.Direction[] GetTrapDirections(CARDS.CardSubType trapSubType)
     {
-        string name = trapSubType.ToString();
-        if (name.EndsWith("_2_1"))
+        switch (trapSubType)
         {
-            return new[] { LevelControl.Direction.UP, LevelControl.Direction.DOWN };
+            case CARDS.CardSubType.ROTATING_SPIKES_2_1:
+            case CARDS.CardSubType.ROTATING_CANNON_2_1:
+                return new[] { LevelControl.Direction.UP, LevelControl.Direction.DOWN };
+            case CARDS.CardSubType.ROTATING_SPIKES_2_2:
+            case CARDS.CardSubType.ROTATING_CANNON_2_2:
+                return new[] { LevelControl.Direction.UP, LevelControl.Direction.RIGHT };
+            case CARDS.CardSubType.ROTATING_SPIKES_3:
+            case CARDS.CardSubType.ROTATING_CANNON_3:
+                return new[] { LevelControl.Direction.UP, LevelControl.Direction.RIGHT, LevelControl.Direction.DOWN };
+            default:
+                return new[] { LevelControl.Direction.UP };
         }
-        if (name.EndsWith("_2_2"))
-        {
-            return new[] { LevelControl.Direction.UP, LevelControl.Direction.RIGHT };
-        }
-        if (name.EndsWith("_3"))
-        {
-            return new[] { LevelControl.Direction.UP, LevelControl.Direction.RIGHT, LevelControl.Direction.DOWN };
-        }
-        return new[] { LevelControl.Direction.UP };
     }
 }

@@ -1,8 +1,9 @@
 public class LogicNewCard_4_4 : LogicNewCard
 {
-    public LogicNewCard_4_4()
+    // the 4x4 board has no middle cell: the character starts in the third row
+    protected override void Awake()
     {
+        base.Awake();
         characterStartRow = 2;
-        characterStartColumn = 1;
     }
 }
