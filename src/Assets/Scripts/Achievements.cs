@@ -29,7 +29,7 @@ public class Achievements : MonoBehaviour
         }
         SetProgress(7, GameAndCharacterData.GetNumberOfUnlocked(data.thisCharacterUnlocked) + GameAndCharacterData.GetNumberOfUnlocked(data.thisPowerUnlocked)
             + GameAndCharacterData.GetNumberOfUnlocked(data.thisDungeonUnlocked));
-        SetProgress(8, Max(data.thisDungeonHighScore));
+        SetProgress(8, Mathf.Max(data.thisDungeonHighScore));
     }
 
     public void NullifyTemporaryCountersInTheBeginningOfTheGame()
@@ -53,16 +53,6 @@ public class Achievements : MonoBehaviour
         {
             data.achievementUnlocked[achievementID] = true;
         }
-    }
-
-    static int Max(int[] values)
-    {
-        int max = 0;
-        foreach (int value in values)
-        {
-            max = Mathf.Max(max, value);
-        }
-        return max;
     }
 
     static int Sum(int[] values)
