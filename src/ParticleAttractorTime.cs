@@ -34,7 +34,7 @@ public class ParticleAttractorTime : MonoBehaviour
 				   
 		for (int i = 0; i < this.numParticlesAlive; i++){
 
- 	           m_Particles[i].position = Vector3.MoveTowards(m_Particles[i].position, target.position, part*step);
+ 	           m_Particles[i].position = Vector3.MoveTowards(m_Particles[i].position, target.position, 2*part*step);
 
         }
         ps.SetParticles(m_Particles, numParticlesAlive);

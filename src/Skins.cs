@@ -44,7 +44,7 @@ public int GetSelectedSkinIDFromThisCharacterAndThisStringOfValues(int character
 //Depending on characterID we change corresponding value in our master value 
 public long GetNewMasterValueWithThisSkinForThisCharacter(long masterValue, int characterID, int skinID)
 {
-	int[] memoryArray = new int[9];
+	long[] memoryArray = new long[9];
 
 	for (int i = 0; i < 9; i++) {
 		memoryArray[i] = (characterID == i) ? skinID : GetSelectedSkinIDFromThisCharacterAndThisStringOfValues(i, masterValue);

@@ -32,6 +32,7 @@ public class SwipeControl : MonoBehaviour {
 			switch (touch.phase) {
 			case TouchPhase.Began:
 				startPos = touch.position;
+				directionVector = new Vector2 (0, 0);
 				directionVectorChosen = false;
 				break;
 			case TouchPhase.Moved:

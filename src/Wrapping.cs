@@ -6,6 +6,7 @@ public class Wrapping : MonoBehaviour {
 	
 	TextMesh thisTextMesh;
 	MenuManager menuManager;
+	string wrappedText;
 	
 	void Awake () {
 		thisTextMesh = GetComponent<TextMesh> ();
@@ -29,7 +30,7 @@ public class Wrapping : MonoBehaviour {
 			}
 		}
 		
-		if (GetComponent<TextController111>() == null) {
+		if (GetComponent<TextController111>() == null && thisTextMesh.text != wrappedText) {
 			WrapText ();
 		}
 	}
@@ -46,6 +47,7 @@ public class Wrapping : MonoBehaviour {
 			} else {
 				WrapTextByWords();
 			}
+			wrappedText = thisTextMesh.text;
 		}
 	}
 	
@@ -58,7 +60,7 @@ public class Wrapping : MonoBehaviour {
 			string stringToAppend = string.Empty;
 			
 			foreach (string stringPart in textInPieces) {
-				if ((stringToAppend + " " + stringPart).Length <= maxNumberOfSymbols && stringPart != "\\n"){
+				if ((stringToAppend == string.Empty ? stringPart : stringToAppend + " " + stringPart).Length <= maxNumberOfSymbols && stringPart != "\\n"){
 					if (stringToAppend == string.Empty) {
 						stringToAppend = stringToAppend + stringPart;
 					}
@@ -68,7 +70,7 @@ public class Wrapping : MonoBehaviour {
 					
 				} else {
 					stringAssembledWithNewLineCharacters = stringAssembledWithNewLineCharacters + stringToAppend + "\n";
-					stringToAppend = stringPart;
+					stringToAppend = (stringPart == "\\n") ? string.Empty : stringPart;
 					
 				}
 				
@@ -86,6 +88,7 @@ public class Wrapping : MonoBehaviour {
 		
 		thisTextMesh = GetComponent<TextMesh> ();
 		if (thisTextMesh != null) {
+			thisTextMesh.text = thisTextMesh.text.Replace ("\\n", "\n");
 			string[] textInPieces = new string[thisTextMesh.text.Length];
 			for (int i = 0; i < thisTextMesh.text.Length; i++) {
 				textInPieces[i] = System.Convert.ToString (thisTextMesh.text [i]) ;
@@ -95,12 +98,12 @@ public class Wrapping : MonoBehaviour {
 			string stringToAppend = string.Empty;
 			
 			foreach (string stringPart in textInPieces) {
-				if ((stringToAppend + " " + stringPart).Length <= maxNumberOfSymbols && stringPart != "\\n"){
+				if ((stringToAppend + stringPart).Length <= maxNumberOfSymbols && stringPart != "\n"){
 						stringToAppend = stringToAppend + stringPart;
 					
 				} else {
 					stringAssembledWithNewLineCharacters = stringAssembledWithNewLineCharacters + stringToAppend + "\n";
-					stringToAppend = stringPart;
+					stringToAppend = (stringPart == "\n") ? string.Empty : stringPart;
 					
 				}
 				

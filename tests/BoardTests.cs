@@ -166,6 +166,7 @@ public class BoardTests
             }
             Assert.DoesNotContain("arrow", board.Replace(characterLine, ""));
             Assert.DoesNotContain("arrow", game.Run("wait 2", "show"));
+            Assert.StartsWith("missing argument: press", game.Run("press"));
         }
     }
 
@@ -188,6 +189,23 @@ public class BoardTests
             Assert.Equal(description, string.Join(" ", descriptionLines)); // wrapped to the panel
             Assert.All(descriptionLines, line => Assert.InRange(line.Length, 1, game.Menu.cardInfoPanelDescriptionText.GetComponent<Wrapping>().maxNumberOfSymbolsInALine));
             Assert.Equal(name, game.Text(CardObjectOf(card).nameText));
+            GameObject descriptionText = game.Menu.cardInfoPanelDescriptionText;
+            string wrapped = game.Text(descriptionText);
+            descriptionText.SetActive(false);
+            descriptionText.SetActive(true);
+            Assert.Equal(wrapped, game.Text(descriptionText)); // enabled again, the same lines
+
+            // a first word as long as a line, the line-break marker; in Japanese (20) one character after another
+            string Wrap(string text)
+            {
+                descriptionText.GetComponent<TextMesh>().text = text;
+                descriptionText.SetActive(false);
+                descriptionText.SetActive(true);
+                return game.Text(descriptionText);
+            }
+            Assert.Equal(new string('a', 28) + "\nb c\nd", Wrap(new string('a', 28) + " b c \\n d"));
+            game.Data.languageID = 20; // 28 / 1.65: 16 characters a line
+            Assert.Equal(new string('a', 16) + "\nbc\nd", Wrap(new string('a', 16) + "bc\\nd"));
 
             game.Run("press cardInfoPanelClose");
             Assert.False(game.Menu.cardInfoPanel.activeSelf);

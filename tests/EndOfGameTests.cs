@@ -48,6 +48,13 @@ public class EndOfGameTests
             DieWithScore(game, 30);
             Assert.Equal(game.Translation(114) + " 120", game.Text(game.Menu.gameOverPreviousHighScoreText1)); // the restarted game's high score
             Assert.True(game.Menu.LeaderboardPanel.activeSelf);
+
+            // the service's session ran out and the score is refused: it is still being sent
+            GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
+            game.Run("press GameOverRestartLevel");
+            DieWithScore(game, 40);
+            Assert.True(game.Menu.SendingScorePanel.activeSelf);
+            Assert.False(game.Menu.hiddenAccountPanel.activeSelf);
         }
     }
 

@@ -99,6 +99,15 @@ public class MoveTests
             AssertCell(game, character, 0, 2);
             AssertCell(game, behind, 1, 2);
 
+            // a drag from the top strip is no swipe, nor is a tap after it
+            foreach ((float y, TouchPhase phase) in new[] { (0.95f, TouchPhase.Began), (0.5f, TouchPhase.Moved), (0.5f, TouchPhase.Ended), (0.5f, TouchPhase.Began), (0.5f, TouchPhase.Ended) })
+            {
+                Input.SetTouch(new Vector2(Screen.width / 2f, Screen.height * y), phase);
+                Host.Frame();
+            }
+            Move(game, "wait 1");
+            AssertCell(game, character, 0, 2);
+
             // along the top edge and into the corner: from the edge nothing follows, the new card takes the freed cell
             Move(game, "tap 0 1");
             AssertCell(game, character, 0, 1);

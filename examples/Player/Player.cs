@@ -39,6 +39,11 @@ public class Player
         {
             return;
         }
+        if (words.Length < (words[0] == "show" ? 1 : words[0] == "tap" || words[0] == "hold" ? 3 : 2))
+        {
+            output.WriteLine("missing argument: " + line);
+            return;
+        }
         switch (words[0])
         {
             case "press": Press(words[1], words.Length > 2 ? words[2] : null); break;

@@ -61,8 +61,16 @@ public class PlayGameScript : MonoBehaviour
         string leaderboardId = GetLeaderboardIdForLevel(level);
         PlayGamesPlatform.Instance.ReportScore(score, leaderboardId, reported =>
         {
+            if (!reported)
+            {
+                return;
+            }
             PlayGamesPlatform.Instance.LoadScores(leaderboardId, LeaderboardStart.PlayerCentered, 5, LeaderboardTimeSpan.AllTime, data =>
             {
+                if (data.PlayerScore == null)
+                {
+                    return;
+                }
                 if (data.PlayerScore.rank == 0)
                 {
                     if (loadingGameOverDataFailedBecauseOfHiddenAccount != null)
@@ -87,6 +95,10 @@ public class PlayGameScript : MonoBehaviour
         LeaderboardTimeSpan timeSpan = zeroForDayAndOneForWeek == 0 ? LeaderboardTimeSpan.Daily : LeaderboardTimeSpan.Weekly;
         PlayGamesPlatform.Instance.LoadScores(GetLeaderboardIdForLevel(level), LeaderboardStart.TopScores, 15, timeSpan, data =>
         {
+            if (data.PlayerScore == null)
+            {
+                return;
+            }
             leaderboardTop15Data = data;
             leaderboardTopNames = data.UserNames;
             if (downloadingLeaderboardDataSuccessful != null)

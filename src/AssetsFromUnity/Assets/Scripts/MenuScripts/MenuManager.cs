@@ -3699,7 +3699,7 @@ public class MenuManager : MonoBehaviour
 
     public void creditsRedditLinkClicked()
     {
-        Analytics.CustomEvent("ClickedRateGame");
+        Analytics.CustomEvent("ClickedRedditLink");
         Application.OpenURL("https://www.reddit.com/r/DungeonCards/");
     }
 

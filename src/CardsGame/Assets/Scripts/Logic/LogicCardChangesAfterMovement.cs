@@ -456,12 +456,12 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
                         if (Random.value < 0.5f)
                         {
                             randomRow++;
-                            randomRow = randomRow % (rowWidth - 1);
+                            randomRow = randomRow % rowWidth;
                         }
                         else
                         {
                             randomColumn++;
-                            randomColumn = randomColumn % (columnWidth - 1);
+                            randomColumn = randomColumn % columnWidth;
                         }
                     }
 
@@ -472,12 +472,12 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
                         if (Random.value < 0.5f)
                         {
                             randomRow++;
-                            randomRow = randomRow % (rowWidth - 1);
+                            randomRow = randomRow % rowWidth;
                         }
                         else
                         {
                             randomColumn++;
-                            randomColumn = randomColumn % (columnWidth - 1);
+                            randomColumn = randomColumn % columnWidth;
                         }
                     }
 
@@ -1006,7 +1006,7 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
                 if (neighbor.cardType == CARDS.CardType.ENEMY && neighbor.cardSubType != CARDS.CardSubType.SPIDER)
                 {
                     neighbor.health += 1;
-                    graphics.ExecuteCardAnimationForThisCardData(neighbor, new CardAnimationInstruction(CardGraphics.AnimationType.HEALTH_TEXT_DECREASE, 0.8f));
+                    graphics.ExecuteCardAnimationForThisCardData(neighbor, new CardAnimationInstruction(CardGraphics.AnimationType.HEALTH_TEXT_INCREASE, 0.8f));
                     graphics.ExecuteCardAnimationForThisCardData(neighbor, new CardAnimationInstruction(CardGraphics.AnimationType.HEALING_EFFECT, 0.8f));
 
                     graphics.ExecuteCardAnimationForThisCardData(cardData,

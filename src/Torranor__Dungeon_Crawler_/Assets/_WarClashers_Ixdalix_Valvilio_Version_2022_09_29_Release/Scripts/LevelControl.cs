@@ -293,9 +293,9 @@ public class LevelControl : MonoBehaviour
         float clashDelay = 0;
         logicCardChangesAfterMovement.ChangeAllCardsDataAfterMovementIsFinished(ref clashDelay);
 
-        StartCoroutine(SwitchToWaitingAfterDelay(clashDelay));
         // проверка на конец хода он же обязательно, если не так то не очевидные баги.
         CheckIfGameIsOver();
+        StartCoroutine(SwitchToWaitingAfterDelay(clashDelay));
     }
 
     void ExplodeBurningCards()
