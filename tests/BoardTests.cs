@@ -190,12 +190,6 @@ public class BoardTests
             Assert.All(descriptionLines, line => Assert.InRange(line.Length, 1, game.Menu.cardInfoPanelDescriptionText.GetComponent<Wrapping>().maxNumberOfSymbolsInALine));
             Assert.Equal(name, game.Text(CardObjectOf(card).nameText));
             GameObject descriptionText = game.Menu.cardInfoPanelDescriptionText;
-            string wrapped = game.Text(descriptionText);
-            descriptionText.SetActive(false);
-            descriptionText.SetActive(true);
-            Assert.Equal(wrapped, game.Text(descriptionText)); // enabled again, the same lines
-
-            // a first word as long as a line, the line-break marker; in Japanese (20) one character after another
             string Wrap(string text)
             {
                 descriptionText.GetComponent<TextMesh>().text = text;
@@ -203,6 +197,10 @@ public class BoardTests
                 descriptionText.SetActive(true);
                 return game.Text(descriptionText);
             }
+            string wrapped = game.Text(descriptionText);
+            Assert.Equal(wrapped, Wrap(wrapped)); // enabled again, the same lines
+
+            // a first word as long as a line, the line-break marker; in Japanese (20) one character after another
             Assert.Equal(new string('a', 28) + "\nb c\nd", Wrap(new string('a', 28) + " b c \\n d"));
             game.Data.languageID = 20; // 28 / 1.65: 16 characters a line
             Assert.Equal(new string('a', 16) + "\nbc\nd", Wrap(new string('a', 16) + "bc\\nd"));
