@@ -1900,13 +1900,13 @@ public class MenuManager : MonoBehaviour
                 int price = gameAndCharacterData.emeraldsToUnlockCharacters[IDandSpriteNumberOnSheet];
                 characterUnlockForEmeraldsPriceText.GetComponent<TextMesh>().text = price.ToString();
 
-                Bounds perdixPriceTextBounds = characterUnlockForEmeraldsPriceText.GetComponent<Renderer>().bounds;
+                Bounds priceTextBounds = characterUnlockForEmeraldsPriceText.GetComponent<Renderer>().bounds;
 
-                Vector3 newNectarSpritePosition = characterEmeraldSprite.GetComponent<Transform>().position;
+                Vector3 newEmeraldSpritePosition = characterEmeraldSprite.GetComponent<Transform>().position;
 
-                newNectarSpritePosition.x = perdixPriceTextBounds.min.x - 0.11f;
+                newEmeraldSpritePosition.x = priceTextBounds.min.x - 0.11f;
 
-                characterEmeraldSprite.GetComponent<Transform>().position = newNectarSpritePosition;
+                characterEmeraldSprite.GetComponent<Transform>().position = newEmeraldSpritePosition;
 
 
                 if (price <= (long)gameAndCharacterData.data5)
@@ -1941,13 +1941,13 @@ public class MenuManager : MonoBehaviour
         {
             characterPurchaseConfirmationValueText.GetComponent<TextMesh>().text = price.ToString();
 
-            Bounds perdixPriceTextBounds = characterPurchaseConfirmationValueText.GetComponent<Renderer>().bounds;
+            Bounds priceTextBounds = characterPurchaseConfirmationValueText.GetComponent<Renderer>().bounds;
 
-            Vector3 purchaseCurrencySprite = characterPurchaseConfirmationEmerald.GetComponent<Transform>().position;
+            Vector3 purchaseCurrencySpritePosition = characterPurchaseConfirmationEmerald.GetComponent<Transform>().position;
 
-            purchaseCurrencySprite.x = perdixPriceTextBounds.min.x - 0.11f;
+            purchaseCurrencySpritePosition.x = priceTextBounds.min.x - 0.11f;
 
-            characterPurchaseConfirmationEmerald.GetComponent<Transform>().position = purchaseCurrencySprite;
+            characterPurchaseConfirmationEmerald.GetComponent<Transform>().position = purchaseCurrencySpritePosition;
 
             characterPurchaseConfirmationPanel.SetActive(true);
         }
@@ -2097,12 +2097,12 @@ public class MenuManager : MonoBehaviour
             characterMaxLevelText.SetActive(false);
             characterUpgradeButtonGroup.SetActive(true);
 
-            int currentLevelOfThisSelectedTurret = gameAndCharacterData.characterLevels[characterID];
-            int currentPriceToUpgradeThisTurretToTheNextLevel = gameAndCharacterData.pricesToUpgradeCharacter[currentLevelOfThisSelectedTurret];
+            int currentLevelOfThisCharacter = gameAndCharacterData.characterLevels[characterID];
+            int priceToUpgradeThisCharacterToTheNextLevel = gameAndCharacterData.pricesToUpgradeCharacter[currentLevelOfThisCharacter];
 
-            characterDescriptionUpgradeCostText.GetComponent<TextMesh>().text = currentPriceToUpgradeThisTurretToTheNextLevel.ToString();
+            characterDescriptionUpgradeCostText.GetComponent<TextMesh>().text = priceToUpgradeThisCharacterToTheNextLevel.ToString();
 
-            if (currentPriceToUpgradeThisTurretToTheNextLevel <= gameAndCharacterData.totalGoldInPosession)
+            if (priceToUpgradeThisCharacterToTheNextLevel <= gameAndCharacterData.totalGoldInPosession)
             {
                 characterUpgradeCart.SetActive(false);
                 characterDescriptionUpgradeButtonSprite.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Textures/UI/UPGRADE_BUTTON");
@@ -2130,7 +2130,7 @@ public class MenuManager : MonoBehaviour
     {
         characterIDShownInCharacterMenu++;
 
-        if (characterIDShownInCharacterMenu > 8)
+        if (characterIDShownInCharacterMenu >= GameAndCharacterData.numberOfCharacters)
         {
             characterIDShownInCharacterMenu = 0;
         }
@@ -2145,7 +2145,7 @@ public class MenuManager : MonoBehaviour
 
         if (characterIDShownInCharacterMenu < 0)
         {
-            characterIDShownInCharacterMenu = 8;
+            characterIDShownInCharacterMenu = GameAndCharacterData.numberOfCharacters - 1;
         }
 
          SwitchScreenToThis(characterScreen);
@@ -2161,12 +2161,12 @@ public class MenuManager : MonoBehaviour
     public void CharacterUpgradeButtonClicked()
     {
         int characterID = characterIDShownInCharacterMenu;
-        int currentLevelOfThisSelectedTurret = gameAndCharacterData.characterLevels[characterID];
-        int currentPriceToUpgradeThisTurretToTheNextLevel = gameAndCharacterData.pricesToUpgradeCharacter[currentLevelOfThisSelectedTurret];
+        int currentLevelOfThisCharacter = gameAndCharacterData.characterLevels[characterID];
+        int priceToUpgradeThisCharacterToTheNextLevel = gameAndCharacterData.pricesToUpgradeCharacter[currentLevelOfThisCharacter];
 
-        if (currentPriceToUpgradeThisTurretToTheNextLevel <= gameAndCharacterData.totalGoldInPosession)
+        if (priceToUpgradeThisCharacterToTheNextLevel <= gameAndCharacterData.totalGoldInPosession)
         {
-            gameAndCharacterData.totalGoldInPosession -= currentPriceToUpgradeThisTurretToTheNextLevel;
+            gameAndCharacterData.totalGoldInPosession -= priceToUpgradeThisCharacterToTheNextLevel;
             gameAndCharacterData.characterLevels[characterID]++;
             SceneTransitionFinished();
 
@@ -2213,7 +2213,7 @@ public class MenuManager : MonoBehaviour
     {
         int selectedLanguageId = gameAndCharacterData.languageID;
 
-        for (int i = 0; i < 9; i++)
+        for (int i = 0; i < GameAndCharacterData.numberOfPowers; i++)
         {
             powersSpriteArray[i].GetComponent<SpriteRenderer>().sprite = powers.GetSpriteById(i);
             powersBackgroundArray[i].GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Textures/UI/POWER_BACKGROUND_1");
@@ -2255,9 +2255,9 @@ public class MenuManager : MonoBehaviour
         activePowerDescriptionText.SetActive(true);
 
         activePowerGroup.SetActive(true);
-        foreach(GameObject xx in powersBackgroundArray)
+        foreach(GameObject powerBackground in powersBackgroundArray)
         {
-            xx.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Textures/UI/POWER_BACKGROUND_1");
+            powerBackground.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Textures/UI/POWER_BACKGROUND_1");
         }
         powerSelectionAnimation.GetComponent<Transform>().position = powersBackgroundArray[activePowerID].GetComponent<Transform>().position - new Vector3(0.0f, 0.31f, 0.3f); 
 
@@ -2400,13 +2400,13 @@ public class MenuManager : MonoBehaviour
         int unlockPowerCostInEmeralds = gameAndCharacterData.emeraldsToUnlockPowers[activePowerID];
         emeraldPriceText.GetComponent<TextMesh>().text = unlockPowerCostInEmeralds.ToString();
 
-        Bounds perdixPriceTextBounds = emeraldPriceText.GetComponent<Renderer>().bounds;
+        Bounds priceTextBounds = emeraldPriceText.GetComponent<Renderer>().bounds;
 
-        Vector3 newNectarSpritePosition = emeraldsSprite.GetComponent<Transform>().position;
+        Vector3 newEmeraldSpritePosition = emeraldsSprite.GetComponent<Transform>().position;
 
-        newNectarSpritePosition.x = perdixPriceTextBounds.min.x - 0.11f;
+        newEmeraldSpritePosition.x = priceTextBounds.min.x - 0.11f;
 
-        emeraldsSprite.GetComponent<Transform>().position = newNectarSpritePosition;
+        emeraldsSprite.GetComponent<Transform>().position = newEmeraldSpritePosition;
 
         if (unlockPowerCostInEmeralds <= (long)gameAndCharacterData.data5)
         {
@@ -2435,13 +2435,13 @@ public class MenuManager : MonoBehaviour
         {
             purchaseValueText3.GetComponent<TextMesh>().text = unlockPowerCostInEmeralds.ToString();
 
-            Bounds perdixPriceTextBounds = purchaseValueText3.GetComponent<Renderer>().bounds;
+            Bounds priceTextBounds = purchaseValueText3.GetComponent<Renderer>().bounds;
 
-            Vector3 purchaseCurrencySprite = purchasePowerConfirmationEmerald.GetComponent<Transform>().position;
+            Vector3 purchaseCurrencySpritePosition = purchasePowerConfirmationEmerald.GetComponent<Transform>().position;
 
-            purchaseCurrencySprite.x = perdixPriceTextBounds.min.x - 0.11f;
+            purchaseCurrencySpritePosition.x = priceTextBounds.min.x - 0.11f;
 
-            purchasePowerConfirmationEmerald.GetComponent<Transform>().position = purchaseCurrencySprite;
+            purchasePowerConfirmationEmerald.GetComponent<Transform>().position = purchaseCurrencySpritePosition;
 
             powerPurchaseConfirmationPanel.SetActive(true);
 
@@ -2496,11 +2496,11 @@ public class MenuManager : MonoBehaviour
     public void PowersUpgradeButtonPressed()
     {
         int activePowerLevel = gameAndCharacterData.powersLevels[activePowerID];
-        int currentPriceToUpgradeThisTurretToTheNextLevel = powers.GetPriceToUpgradePowerFromThisLevel(activePowerID, activePowerLevel);
+        int priceToUpgradeThisPowerToTheNextLevel = powers.GetPriceToUpgradePowerFromThisLevel(activePowerID, activePowerLevel);
 
-        if (currentPriceToUpgradeThisTurretToTheNextLevel <= gameAndCharacterData.totalGoldInPosession)
+        if (priceToUpgradeThisPowerToTheNextLevel <= gameAndCharacterData.totalGoldInPosession)
         {
-            gameAndCharacterData.totalGoldInPosession -= currentPriceToUpgradeThisTurretToTheNextLevel;
+            gameAndCharacterData.totalGoldInPosession -= priceToUpgradeThisPowerToTheNextLevel;
             gameAndCharacterData.powersLevels[activePowerID]++;
 
             ShowSelectedPowersOnPowerScreen();
@@ -2890,11 +2890,11 @@ public class MenuManager : MonoBehaviour
 
             Bounds purchaseCurrencyValueBounds = unlockDungeonForEmeraldsPrice.GetComponent<Renderer>().bounds;
 
-            Vector3 purchaseCurrencySprite = unlockDungeonEmeraldSprite.GetComponent<Transform>().position;
+            Vector3 purchaseCurrencySpritePosition = unlockDungeonEmeraldSprite.GetComponent<Transform>().position;
 
-            purchaseCurrencySprite.x = purchaseCurrencyValueBounds.min.x - 0.11f;
+            purchaseCurrencySpritePosition.x = purchaseCurrencyValueBounds.min.x - 0.11f;
 
-            unlockDungeonEmeraldSprite.GetComponent<Transform>().position = purchaseCurrencySprite;
+            unlockDungeonEmeraldSprite.GetComponent<Transform>().position = purchaseCurrencySpritePosition;
 
             if (gameAndCharacterData.data5 < gameAndCharacterData.emeraldsToUnlockDungeons[dungeon])
             {
@@ -2919,11 +2919,11 @@ public class MenuManager : MonoBehaviour
 
         Bounds purchaseCurrencyValueBounds = dungeonPurchaseConfirmationValueText.GetComponent<Renderer>().bounds;
 
-        Vector3 purchaseCurrencySprite = dungeonPurchaseConfirmationEmerald.GetComponent<Transform>().position;
+        Vector3 purchaseCurrencySpritePosition = dungeonPurchaseConfirmationEmerald.GetComponent<Transform>().position;
 
-        purchaseCurrencySprite.x = purchaseCurrencyValueBounds.min.x - 0.17f;
+        purchaseCurrencySpritePosition.x = purchaseCurrencyValueBounds.min.x - 0.17f;
 
-        dungeonPurchaseConfirmationEmerald.GetComponent<Transform>().position = purchaseCurrencySprite;
+        dungeonPurchaseConfirmationEmerald.GetComponent<Transform>().position = purchaseCurrencySpritePosition;
 
     }
 
@@ -3043,7 +3043,7 @@ public class MenuManager : MonoBehaviour
     {
         int achievementsOpen = 0;
 
-        for (int i = 0; i < 9; i++)
+        for (int i = 0; i < GameAndCharacterData.numberOfAchievements; i++)
         {
             if (gameAndCharacterData.achievementUnlocked[i] == true)
             {
@@ -3056,9 +3056,9 @@ public class MenuManager : MonoBehaviour
 
     void ShowAchievementsProgress()
     {
-        achievementsCounterText.GetComponent<TextMesh>().text = GetAchievementsCount().ToString() + " / " + 9.ToString();
+        achievementsCounterText.GetComponent<TextMesh>().text = GetAchievementsCount().ToString() + " / " + GameAndCharacterData.numberOfAchievements.ToString();
 
-        for (int i = 0; i < 9; i++)
+        for (int i = 0; i < GameAndCharacterData.numberOfAchievements; i++)
         {
             if (gameAndCharacterData.achievementUnlocked[i] == true)
             {
@@ -3728,11 +3728,11 @@ public class MenuManager : MonoBehaviour
         }
 
         string descriptionString = cardSubtypeAsString + "_DESCRIPTION";
-        int descriptionId = translationData.GetIDBasedOnThisName(cardSubtypeAsString);
-        int descriptionId2 = translationData.GetIDBasedOnThisName(descriptionString);
+        int nameId = translationData.GetIDBasedOnThisName(cardSubtypeAsString);
+        int descriptionId = translationData.GetIDBasedOnThisName(descriptionString);
         cardInfoPanelSprite.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Textures/CARDS/" + cardSubtypeAsString);
-        cardInfoPanelNameText.GetComponent<TextMesh>().text = translationData.translationsArray[descriptionId, selectedLanguageId];
-        cardInfoPanelDescriptionText.GetComponent<TextMesh>().text = translationData.translationsArray[descriptionId2, selectedLanguageId];
+        cardInfoPanelNameText.GetComponent<TextMesh>().text = translationData.translationsArray[nameId, selectedLanguageId];
+        cardInfoPanelDescriptionText.GetComponent<TextMesh>().text = translationData.translationsArray[descriptionId, selectedLanguageId];
         cardInfoPanelDescriptionText.SetActive(false);
         cardInfoPanelDescriptionText.SetActive(true);
 
