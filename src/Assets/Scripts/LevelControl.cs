@@ -642,9 +642,9 @@ public class LevelControl : MonoBehaviour
         graphics.RefreshAllCardsFrames();
     }
 
-    void ClashCardsDataAndStartCardsAnimations(CardData activeCharacterCardData, CardData cardDataInQueToInteract)
+    void ClashCardsDataAndStartCardsAnimations(CardData activeCharacterCardData, CardData otherCard)
     {
-        logicCollision.ClashCardsData(activeCharacterCardData, cardDataInQueToInteract);
+        logicCollision.ClashCardsData(activeCharacterCardData, otherCard);
     }
 
     public void FinishClashing()

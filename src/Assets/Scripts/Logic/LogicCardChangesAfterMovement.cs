@@ -136,9 +136,9 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
 
     private void CardTakesDamageFromFireStorm(CardData cardData, float delay)
     {
-        int zero = 0;
+        int damageDealt = 0;
         int harmfullness = 5;
-        levelControl.logicCollision.CardGotAttackedFromDistance(CARDS.CardSubType.WAND_FIRE, cardData, harmfullness, ref zero, LevelControl.Direction.NULL, delay, false);
+        levelControl.logicCollision.CardGotAttackedFromDistance(CARDS.CardSubType.WAND_FIRE, cardData, harmfullness, ref damageDealt, LevelControl.Direction.NULL, delay, false);
     }
 
 
@@ -963,11 +963,11 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
 
         for (int i = 0; i < 4; i++)
         {
-            int um = (i + startDirection);
-            if (um > 3)
-                um -= 4;
+            int directionIndex = (i + startDirection);
+            if (directionIndex > 3)
+                directionIndex -= 4;
 
-            CardData neighbor = logicHelperMethods.GetCardInThisDirectionFromThisCard(cardData, directionsArray[um]);
+            CardData neighbor = logicHelperMethods.GetCardInThisDirectionFromThisCard(cardData, directionsArray[directionIndex]);
             if (neighbor != null)
             {
                 if (neighbor.cardType == CARDS.CardType.ENEMY && neighbor.currentEffect == CardData.CardCurrentEffect.BURNING)
@@ -976,7 +976,7 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
                     neighbor.currentEffect = CardData.CardCurrentEffect.NULL;
 
                     graphics.ExecuteCardAnimationForThisCardData(cardData,
-                        new CardAnimationInstruction(CardGraphics.AnimationType.WATER_SHOOTING_EFFECT, 0.01f, directionsArray[um]));
+                        new CardAnimationInstruction(CardGraphics.AnimationType.WATER_SHOOTING_EFFECT, 0.01f, directionsArray[directionIndex]));
 
                     graphics.ExecuteCardAnimationForThisCardData(neighbor, new CardAnimationInstruction(CardGraphics.AnimationType.WATER_FIRE_OFF, 0.1f));
                     graphics.ExecuteCardAnimationForThisCardData(neighbor, new CardAnimationInstruction(CardGraphics.AnimationType.TURN_OFF_ALL_CONSTANT_EFFECTS, 0.4f));
@@ -996,11 +996,11 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
 
         for (int i = 0; i < 4; i++)
         {
-            int um = (i + startDirection);
-            if (um > 3)
-                um -= 4;
+            int directionIndex = (i + startDirection);
+            if (directionIndex > 3)
+                directionIndex -= 4;
 
-            CardData neighbor = logicHelperMethods.GetCardInThisDirectionFromThisCard(cardData, directionsArray[um]);
+            CardData neighbor = logicHelperMethods.GetCardInThisDirectionFromThisCard(cardData, directionsArray[directionIndex]);
             if (neighbor != null)
             {
                 if (neighbor.cardType == CARDS.CardType.ENEMY && neighbor.cardSubType != CARDS.CardSubType.SPIDER)
@@ -1010,7 +1010,7 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
                     graphics.ExecuteCardAnimationForThisCardData(neighbor, new CardAnimationInstruction(CardGraphics.AnimationType.HEALING_EFFECT, 0.8f));
 
                     graphics.ExecuteCardAnimationForThisCardData(cardData,
-                        new CardAnimationInstruction(CardGraphics.AnimationType.HEALING_SHOOTING_EFFECT, 0.1f, directionsArray[um]));
+                        new CardAnimationInstruction(CardGraphics.AnimationType.HEALING_SHOOTING_EFFECT, 0.1f, directionsArray[directionIndex]));
                     break;
                 }
             }
@@ -1073,11 +1073,11 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
 
         for (int i = 0; i < 4; i++)
         {
-            int um = (i + startDirection);
-            if (um > 3)
-                um -= 4;
+            int directionIndex = (i + startDirection);
+            if (directionIndex > 3)
+                directionIndex -= 4;
 
-            CardData neighbor = logicHelperMethods.GetCardInThisDirectionFromThisCard(cardData, directionsArray[um]);
+            CardData neighbor = logicHelperMethods.GetCardInThisDirectionFromThisCard(cardData, directionsArray[directionIndex]);
             if (neighbor != null)
             {
                 if (neighbor.thisCardAgeInSteps == 0) additionalDelay = 0.3f;
@@ -1086,7 +1086,7 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
                     int stolenGold = Mathf.Min(Random.Range(1, 4), neighbor.bonus);
                     neighbor.bonus -= stolenGold;
                     graphics.ExecuteCardAnimationForThisCardData(cardData,
-                        new CardAnimationInstruction(CardGraphics.AnimationType.STEALING_GOLD, additionalDelay, directionsArray[um]));
+                        new CardAnimationInstruction(CardGraphics.AnimationType.STEALING_GOLD, additionalDelay, directionsArray[directionIndex]));
                     graphics.ExecuteCardAnimationForThisCardData(neighbor, new CardAnimationInstruction(CardGraphics.AnimationType.RECIEVED_DAMAGE_AND_LIVED, additionalDelay));
                     graphics.ExecuteCardAnimationForThisCardData(neighbor,
                         new CardAnimationInstruction(CardGraphics.AnimationType.BONUS_TEXT_DECREASE, additionalDelay));
@@ -1201,20 +1201,14 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
             cardData.cardRotationInDegrees = 0;
         }
 
-        int temp = 0;
-        foreach (LevelControl.Direction dir in cardData.trapDirectionsList)
+        for (int directionIndex = 0; directionIndex < cardData.trapDirectionsList.Count; directionIndex++)
         {
-            temp++;
-        }
+            LevelControl.Direction trapDirection = cardData.trapDirectionsList[directionIndex];
 
-        for (int nnn = 0; nnn < temp; nnn++)
-        {
-            LevelControl.Direction trapDirection = cardData.trapDirectionsList[nnn];
-
-            if (trapDirection == LevelControl.Direction.UP)      cardData.trapDirectionsList[nnn] = LevelControl.Direction.RIGHT;
-            else if (trapDirection == LevelControl.Direction.RIGHT)    cardData.trapDirectionsList[nnn] = LevelControl.Direction.DOWN;
-            else if (trapDirection == LevelControl.Direction.DOWN)     cardData.trapDirectionsList[nnn] = LevelControl.Direction.LEFT;
-            else if (trapDirection == LevelControl.Direction.LEFT) cardData.trapDirectionsList[nnn] = LevelControl.Direction.UP;
+            if (trapDirection == LevelControl.Direction.UP)      cardData.trapDirectionsList[directionIndex] = LevelControl.Direction.RIGHT;
+            else if (trapDirection == LevelControl.Direction.RIGHT)    cardData.trapDirectionsList[directionIndex] = LevelControl.Direction.DOWN;
+            else if (trapDirection == LevelControl.Direction.DOWN)     cardData.trapDirectionsList[directionIndex] = LevelControl.Direction.LEFT;
+            else if (trapDirection == LevelControl.Direction.LEFT) cardData.trapDirectionsList[directionIndex] = LevelControl.Direction.UP;
         }
 
     }
