@@ -63,9 +63,9 @@ public class Graphics1 : MonoBehaviour {
 
 	}
 
-	IEnumerator TurnAllCardsAfterDelay (float delay1) {
+	IEnumerator TurnAllCardsAfterDelay (float startDelay) {
 
-		yield return new WaitForSeconds (delay1);
+		yield return new WaitForSeconds (startDelay);
 
 		foreach(GameObject cardObject in cardsGameObjectList){
 			CardGraphics thisCardScript = cardObject.GetComponent<CardGraphics>();
@@ -88,11 +88,9 @@ public class Graphics1 : MonoBehaviour {
 		int row = cardData.row;
 		int column = cardData.column;
 
-		GameObject tempCard = cardPrefab;
-
 		// we need to create a card at some position depending on row and column
 		Vector3 position = cardDimentions.GetCardPositionDependingOnRowAndColumn (row, column);
-		GameObject newCard = (GameObject) Instantiate (tempCard,
+		GameObject newCard = (GameObject) Instantiate (cardPrefab,
 			position,
 			Quaternion.identity);
 
@@ -183,7 +181,7 @@ public class Graphics1 : MonoBehaviour {
 	{
 		yield return new WaitForSeconds (delay);
 
-		float delay2 = .1f;
+		float dyingDelay = .1f;
 
 		foreach(GameObject cardObject in cardsGameObjectList){
 			
@@ -194,12 +192,12 @@ public class Graphics1 : MonoBehaviour {
 
 			if (cardScript.thisCardData.cardType != CARDS.CardType.CHARACTER) {
 
-				cardScript.AnimateCardDying (delay2);
+				cardScript.AnimateCardDying (dyingDelay);
 				// trying to make animation faster with more cards
 				if (levelControl.logicData.rowWidth == 3) {
-					delay2 += .14f;
+					dyingDelay += .14f;
 				} else {
-					delay2 += .07f;
+					dyingDelay += .07f;
 				}
 
 			}else{
@@ -236,37 +234,28 @@ public class Graphics1 : MonoBehaviour {
 		int columnWidth = levelControl.logicData.columnWidth;
 
 		GameObject gameObjectToDestroy = null;
-		CardData cardData;
 
 		// iterate trough the asray of cards data
-		CardData[,] cardsDataArray = levelControl.logicData.cardsDataArray; // additional safety
-		int cardsDataArrayLength = cardsDataArray.GetLength(0);
-		int cardsDataArrayWidth = cardsDataArray.GetLength(1);
-		for(int row = 0; row < cardsDataArrayLength; row++)
+		foreach (CardData cardData in levelControl.logicData.cardsDataArray)
 		{
-			for(int column = 0; column < cardsDataArrayWidth; column++)
+			bool foundIt = false;
+			// check if the card from array has a card game object
+			foreach (GameObject cardObject in cardsGameObjectList)
 			{
-				cardData = cardsDataArray[row, column];
-
-				bool foundIt = false;
-				// check if the card from array has a card game object
-				foreach (GameObject cardObject in cardsGameObjectList)
+				if(cardObject.GetComponent<CardGraphics>().thisCardData == cardData)
 				{
-					if(cardObject.GetComponent<CardGraphics>().thisCardData == cardData)
-					{
-						foundIt = true;
-					}
-
+					foundIt = true;
 				}
-				if(foundIt == false)
-				{
-					PrintWrapper.Print ("ERROR: there sould be card object here!");
-
-					CreateCardGameObjectAndAssignItToList (0f, cardData, false);
-				}
-
 
 			}
+			if(foundIt == false)
+			{
+				PrintWrapper.Print ("ERROR: there sould be card object here!");
+
+				CreateCardGameObjectAndAssignItToList (0f, cardData, false);
+			}
+
+
 		}
 
 
@@ -279,20 +268,12 @@ public class Graphics1 : MonoBehaviour {
 			bool cardDataWasFoundAtTheArray = false;
 
 			// iterate through array and check if every card game object has a corresponding card in a card data  array
-			CardData[,] cardsDataArray2 = levelControl.logicData.cardsDataArray;
-			int cardsDataArrayLength2 = cardsDataArray2.GetLength(0);
-			int cardsDataArrayWidth2 = cardsDataArray2.GetLength(1);
-			for(int row = 0; row < cardsDataArrayLength2; row++)
+			foreach (CardData cardDataFromArray in levelControl.logicData.cardsDataArray)
 			{
-				for(int column = 0; column < cardsDataArrayWidth2; column++)
+				if (cardDataFromTheGameObject == cardDataFromArray)
 				{
-					CardData cardDataFromArray = cardsDataArray2[row, column];
-					
-					if (cardDataFromTheGameObject == cardDataFromArray)
-					{
-						cardDataWasFoundAtTheArray = true;
-						break;
-					}
+					cardDataWasFoundAtTheArray = true;
+					break;
 				}
 			}
 
@@ -311,12 +292,12 @@ public class Graphics1 : MonoBehaviour {
 		foreach(GameObject cardObject in cardsGameObjectList)
 		{
 
-			CardData cardData2 = cardObject.GetComponent<CardGraphics>().thisCardData;
+			CardData cardDataFromTheGameObject = cardObject.GetComponent<CardGraphics>().thisCardData;
 			// second iteration to  check that each card data in an array has only one corresponding card
 			foreach(GameObject otherCardObject in cardsGameObjectList)
 			{
 				CardData otherCardData = otherCardObject.GetComponent<CardGraphics>().thisCardData;
-				if(otherCardData == cardData2 && otherCardObject != cardObject)
+				if(otherCardData == cardDataFromTheGameObject && otherCardObject != cardObject)
 				{
 					PrintWrapper.Print ("ERROR: two cards with the same CardData!");
 					gameObjectToDestroy = otherCardObject;
