@@ -18,8 +18,7 @@ public class ObscuredInt
 		get
 		{
 			PrintWrapper.Print("variable retrieved");
-			int data = _a + _b + _c + _d;
-			return data;
+			return _a + _b + _c + _d;
 		}
 		set
 		{

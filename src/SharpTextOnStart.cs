@@ -16,36 +16,36 @@ public class SharpTextOnStart : MonoBehaviour {
 	void OnEnable () {
 
 
-		float sizeInUnits2 = sizeInUnits;
+		float sizeForThisLanguage = sizeInUnits;
 
 		if (menuManager.gameAndCharacterData != null) {
 			if (menuManager.gameAndCharacterData.languageID == 19) {
 				if (textMesh.font == menuManager.PixelUniCode) {
-					sizeInUnits2 = sizeInUnits / 1.6f;
+					sizeForThisLanguage = sizeInUnits / 1.6f;
 				} 
 			} else if (menuManager.gameAndCharacterData.languageID == 18) {
 				if (textMesh.font == menuManager.PixelUniCode) {
-					sizeInUnits2 = sizeInUnits / 1.6f;
+					sizeForThisLanguage = sizeInUnits / 1.6f;
 				} 
 			} else if (menuManager.gameAndCharacterData.languageID == 21) {
 				if (textMesh.font == menuManager.PixelUniCode) {
-					sizeInUnits2 = sizeInUnits / 1.4f;
+					sizeForThisLanguage = sizeInUnits / 1.4f;
 				} 
 			} else if (menuManager.gameAndCharacterData.languageID == 22){
 				if (textMesh.font == menuManager.PixelUniCode) {
-						sizeInUnits2 = sizeInUnits / 1.4f;
+						sizeForThisLanguage = sizeInUnits / 1.4f;
 				} 
 			} else if (menuManager.gameAndCharacterData.languageID == 20) {
 				if (textMesh.font == menuManager.PixelUniCode) {
-					sizeInUnits2 = sizeInUnits/2;
+					sizeForThisLanguage = sizeInUnits/2;
 				} else {
-					sizeInUnits2 = sizeInUnits/1.2f;
+					sizeForThisLanguage = sizeInUnits/1.2f;
 				}
 			}
 		} 
 
 		sharpness = (Screen.height / (smoothCoef * Camera.main.orthographicSize));
-		textMesh.fontSize = Mathf.RoundToInt(sharpness * sizeInUnits2);
+		textMesh.fontSize = Mathf.RoundToInt(sharpness * sizeForThisLanguage);
 		textMesh.characterSize = 1 / sharpness;
 	}
 }

@@ -64,24 +64,24 @@ public class SwipeControl : MonoBehaviour {
 		
 	}
 	
-	LevelControl.Direction DetermineSwipeDirection(Vector2 directionVector2) {
-		if (directionVector2.magnitude/Screen.width < 0.09f) {
+	LevelControl.Direction DetermineSwipeDirection(Vector2 swipeVector) {
+		if (swipeVector.magnitude/Screen.width < 0.09f) {
 			return LevelControl.Direction.NULL;
 		}
 		// определяем направление свайпа по модулям -- какая проекция (х или у) на какую оси длинее, тот и будет направлением свайпа
-		if(Mathf.Abs (directionVector2.x) > Mathf.Abs (directionVector2.y) && (directionVector2.x) > 0) 
+		if(Mathf.Abs (swipeVector.x) > Mathf.Abs (swipeVector.y) && (swipeVector.x) > 0) 
 		{
 			return LevelControl.Direction.RIGHT;
 		}
-		else if (Mathf.Abs (directionVector2.x) > Mathf.Abs (directionVector2.y) && (directionVector2.x) < 0) 
+		else if (Mathf.Abs (swipeVector.x) > Mathf.Abs (swipeVector.y) && (swipeVector.x) < 0) 
 		{
 			return LevelControl.Direction.LEFT;
 		}
-		else if (Mathf.Abs (directionVector2.x) < Mathf.Abs (directionVector2.y) && (directionVector2.y) > 0) 
+		else if (Mathf.Abs (swipeVector.x) < Mathf.Abs (swipeVector.y) && (swipeVector.y) > 0) 
 		{
 			return LevelControl.Direction.UP;
 		}
-		else if (Mathf.Abs (directionVector2.x) < Mathf.Abs (directionVector2.y) && (directionVector2.y) < 0) 
+		else if (Mathf.Abs (swipeVector.x) < Mathf.Abs (swipeVector.y) && (swipeVector.y) < 0) 
 		{
 			return LevelControl.Direction.DOWN;
 		}

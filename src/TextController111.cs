@@ -27,8 +27,7 @@ public class TextController111 : MonoBehaviour {
 		if (gameAndCharacterData != null && translationData != null) {
 			if (translationData.translationsArray != null) {
 				int languageID = gameAndCharacterData.languageID;
-				string stringToShow_1 = translationData.translationsArray [textCode, languageID];
-				thisTextMesh.text = stringToShow_1;
+				thisTextMesh.text = translationData.translationsArray [textCode, languageID];
 			}
 		}
 

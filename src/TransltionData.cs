@@ -7,10 +7,10 @@ public class TransltionData : MonoBehaviour {
 	void Awake () {
 		
 		TextAsset translationText = Resources.Load<TextAsset>("Translations/Translations");
-		string s = translationText.ToString();
+		string translationFileText = translationText.ToString();
 		
 		// Разбиваем на отдельные строки
-		string[] stringsOfAssembledTranslation = s.Split (new string[] { "\r\n", "\n" }, System.StringSplitOptions.None);
+		string[] stringsOfAssembledTranslation = translationFileText.Split (new string[] { "\r\n", "\n" }, System.StringSplitOptions.None);
 		// задаем длину массива
 		translationsArray = new string[1999, 30];
 		
@@ -25,9 +25,7 @@ public class TransltionData : MonoBehaviour {
 					foreach (string phraseInThisLanguage in translationsOfThisLineByLanguages)  {
 						if (currentNumberOfTranslationPhrase > 0) {
 							int languageColumn = currentNumberOfTranslationPhrase + 7;
-							string phraseInThisLanguage2 = phraseInThisLanguage;
-							phraseInThisLanguage2 = phraseInThisLanguage2.Replace ("\\n", "\n");
-							translationsArray [indexOfThisPhrase, languageColumn] = phraseInThisLanguage2;
+							translationsArray [indexOfThisPhrase, languageColumn] = phraseInThisLanguage.Replace ("\\n", "\n");
 						}
 						currentNumberOfTranslationPhrase = currentNumberOfTranslationPhrase + 1;
 					}

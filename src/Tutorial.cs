@@ -43,8 +43,8 @@ public class Tutorial : MonoBehaviour {
 		buttonGameObject.GetComponent<Animator>().SetTrigger("Appear");
 	}
 
-	void InstantiatePrefabKeepingItsPosition(GameObject gameObject, ref GameObject gameObjectReference) {
-		gameObjectReference = Instantiate(gameObject) as GameObject;
+	void InstantiatePrefabKeepingItsPosition(GameObject prefab, ref GameObject gameObjectReference) {
+		gameObjectReference = Instantiate(prefab);
 		gameObjectReference.SetActive(false);
 		gameObjectReference.SetActive(true);
 	}

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Version : MonoBehaviour {
 	void Awake () {
-		GetComponent <TextMesh> ().text = "v." +  Application.version.ToString();
+		GetComponent <TextMesh> ().text = "v." +  Application.version;
 	}
 
 
