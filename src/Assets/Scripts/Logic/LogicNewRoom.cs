@@ -14,7 +14,7 @@ public class LogicNewRoom : MonoBehaviour
     }
 
     const int firstRoomTranslationCode = 1701; // ROOM_CRYPT ..
-    const float treasureLevelMultiplier = 1.5f; // coins and gems of a room are worth more than the level's
+    const float treasureLevelMultiplier = 1.5f; // coins of a room are worth more than the level's
 
     // the cards of each room, in Rooms' order; a subtype listed twice comes twice as often
     static readonly CARDS.CardSubType[][] roomCards =
