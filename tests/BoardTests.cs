@@ -17,7 +17,7 @@ public class BoardTests
     {
         Game game = new Game().Seed(data =>
         {
-            data.thisDungeonUnlocked = Enumerable.Repeat(true, 9).ToArray();
+            data.thisDungeonUnlocked = Enumerable.Repeat(true, GameAndCharacterData.numberOfDungeons).ToArray();
             data.thisCharacterUnlocked[characterID] = true;
             data.characterSelected = characterID;
             data.characterLevels[characterID] = 2;

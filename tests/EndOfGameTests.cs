@@ -205,7 +205,7 @@ public class EndOfGameTests
     {
         using (Game game = BoardWithPower(1))
         {
-            Assert.Equal(Power(game, 0).powerStrength * 1, game.Menu.levelControl.goldRecievedOnThisLevel.Variable);
+            Assert.Equal(Power(game, 0).powerStrength, game.Menu.levelControl.goldRecievedOnThisLevel.Variable);
             Assert.Equal("0", game.Text(game.Menu.levelControl.logicPowers.battlePowerIcons[0]));
         }
     }

@@ -135,11 +135,11 @@ public class Player
         {
             return "no such object";
         }
-        TextMesh text = go.GetComponent<TextMesh>();
-        SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
+        TextMesh textMesh = go.GetComponent<TextMesh>();
+        SpriteRenderer spriteRenderer = go.GetComponent<SpriteRenderer>();
         return go.name + ": " + (go.activeInHierarchy ? "active" : "inactive")
-            + (!string.IsNullOrEmpty(text?.text) ? " text \"" + text.text.Replace("\n", "\\n") + "\"" : "")
-            + (sprite != null && sprite.sprite != null ? " sprite " + sprite.sprite.name : "");
+            + (!string.IsNullOrEmpty(textMesh?.text) ? " text \"" + textMesh.text.Replace("\n", "\\n") + "\"" : "")
+            + (spriteRenderer != null && spriteRenderer.sprite != null ? " sprite " + spriteRenderer.sprite.name : "");
     }
 
     public void Show()

@@ -95,16 +95,16 @@ namespace GooglePlayGames
                 .OrderByDescending(s => s.value).ThenBy(s => s.date).ToList();
             for (int i = 0; i < best.Count; i++) best[i].rank = i + 1;
 
-            Score player = best.FirstOrDefault(s => s.userID == signedInPlayer);
+            Score playerScore = best.FirstOrDefault(s => s.userID == signedInPlayer);
             int first = 0;
-            if (start == LeaderboardStart.PlayerCentered && player != null)
-                first = Math.Max(0, Math.Min(player.rank - 1 - rowCount / 2, best.Count - rowCount));
+            if (start == LeaderboardStart.PlayerCentered && playerScore != null)
+                first = Math.Max(0, Math.Min(playerScore.rank - 1 - rowCount / 2, best.Count - rowCount));
             List<Score> rows = best.Skip(first).Take(rowCount).ToList();
             callback(new LeaderboardScoreData
             {
                 Scores = rows.ToArray(),
                 UserNames = rows.Select(s => s.userName).ToArray(),
-                PlayerScore = player ?? new Score { userID = signedInPlayer, userName = signedInPlayer }
+                PlayerScore = playerScore ?? new Score { userID = signedInPlayer, userName = signedInPlayer }
             });
         }
 

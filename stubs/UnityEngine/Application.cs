@@ -183,8 +183,7 @@ namespace UnityEngine
 
         internal static void Reload() { values = null; }
         public static void SetInt(string key, int value) { Values[key] = value; }
-        public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int defaultValue) { int v; return Values.TryGetValue(key, out v) ? v : defaultValue; }
+        public static int GetInt(string key) { int v; return Values.TryGetValue(key, out v) ? v : 0; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
     }

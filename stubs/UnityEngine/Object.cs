@@ -51,7 +51,6 @@ namespace UnityEngine
         internal bool isPrefabAsset;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
