@@ -32,7 +32,7 @@ namespace UnityEngine.Purchasing
         void InitiatePurchase(Product product);
     }
 
-    public enum PurchaseProcessingResult { Complete }
+    public enum PurchaseProcessingResult { Complete, Pending }
 
     public enum PurchaseFailureReason { PaymentDeclined }
 

@@ -3336,25 +3336,22 @@ public class MenuManager : MonoBehaviour
     public void UnlockShowCharacterUnlockedPanel()
     {
         int selectedLanguageId = gameAndCharacterData.languageID;
-        GameObject buttonClone = unlockedPrefab;
-        buttonClone.GetComponentInChildren<TextMesh>().text = translationData.translationsArray[110, selectedLanguageId];
-        Instantiate(buttonClone);
+        unlockedPrefab.GetComponentInChildren<TextMesh>().text = translationData.translationsArray[110, selectedLanguageId];
+        Instantiate(unlockedPrefab);
     }
 
     public void UnlockShowPowerUnlockedPanel()
     {
         int selectedLanguageId = gameAndCharacterData.languageID;
-        GameObject buttonClone = unlockedPrefab;
-        buttonClone.GetComponentInChildren<TextMesh>().text = translationData.translationsArray[112, selectedLanguageId];
-        Instantiate(buttonClone);
+        unlockedPrefab.GetComponentInChildren<TextMesh>().text = translationData.translationsArray[112, selectedLanguageId];
+        Instantiate(unlockedPrefab);
     }
 
     public void UnlockShowDungeonUnlockedPanel()
     {
         int selectedLanguageId = gameAndCharacterData.languageID;
-        GameObject buttonClone = unlockedPrefab;
-        buttonClone.GetComponentInChildren<TextMesh>().text = translationData.translationsArray[111, selectedLanguageId];
-        Instantiate(buttonClone);
+        unlockedPrefab.GetComponentInChildren<TextMesh>().text = translationData.translationsArray[111, selectedLanguageId];
+        Instantiate(unlockedPrefab);
     }
 
     public void UnlockCloseUnlockPanel()
