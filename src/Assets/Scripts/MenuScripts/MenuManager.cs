@@ -1900,13 +1900,13 @@ public class MenuManager : MonoBehaviour
                 int price = gameAndCharacterData.emeraldsToUnlockCharacters[IDandSpriteNumberOnSheet];
                 characterUnlockForEmeraldsPriceText.GetComponent<TextMesh>().text = price.ToString();
 
-                Bounds priceTextBounds = characterUnlockForEmeraldsPriceText.GetComponent<Renderer>().bounds;
+                Bounds purchaseCurrencyValueBounds = characterUnlockForEmeraldsPriceText.GetComponent<Renderer>().bounds;
 
-                Vector3 newEmeraldSpritePosition = characterEmeraldSprite.GetComponent<Transform>().position;
+                Vector3 purchaseCurrencySpritePosition = characterEmeraldSprite.GetComponent<Transform>().position;
 
-                newEmeraldSpritePosition.x = priceTextBounds.min.x - 0.11f;
+                purchaseCurrencySpritePosition.x = purchaseCurrencyValueBounds.min.x - 0.11f;
 
-                characterEmeraldSprite.GetComponent<Transform>().position = newEmeraldSpritePosition;
+                characterEmeraldSprite.GetComponent<Transform>().position = purchaseCurrencySpritePosition;
 
 
                 if (price <= (long)gameAndCharacterData.data5)
@@ -1941,11 +1941,11 @@ public class MenuManager : MonoBehaviour
         {
             characterPurchaseConfirmationValueText.GetComponent<TextMesh>().text = price.ToString();
 
-            Bounds priceTextBounds = characterPurchaseConfirmationValueText.GetComponent<Renderer>().bounds;
+            Bounds purchaseCurrencyValueBounds = characterPurchaseConfirmationValueText.GetComponent<Renderer>().bounds;
 
             Vector3 purchaseCurrencySpritePosition = characterPurchaseConfirmationEmerald.GetComponent<Transform>().position;
 
-            purchaseCurrencySpritePosition.x = priceTextBounds.min.x - 0.11f;
+            purchaseCurrencySpritePosition.x = purchaseCurrencyValueBounds.min.x - 0.11f;
 
             characterPurchaseConfirmationEmerald.GetComponent<Transform>().position = purchaseCurrencySpritePosition;
 
@@ -2400,13 +2400,13 @@ public class MenuManager : MonoBehaviour
         int unlockPowerCostInEmeralds = gameAndCharacterData.emeraldsToUnlockPowers[activePowerID];
         emeraldPriceText.GetComponent<TextMesh>().text = unlockPowerCostInEmeralds.ToString();
 
-        Bounds priceTextBounds = emeraldPriceText.GetComponent<Renderer>().bounds;
+        Bounds purchaseCurrencyValueBounds = emeraldPriceText.GetComponent<Renderer>().bounds;
 
-        Vector3 newEmeraldSpritePosition = emeraldsSprite.GetComponent<Transform>().position;
+        Vector3 purchaseCurrencySpritePosition = emeraldsSprite.GetComponent<Transform>().position;
 
-        newEmeraldSpritePosition.x = priceTextBounds.min.x - 0.11f;
+        purchaseCurrencySpritePosition.x = purchaseCurrencyValueBounds.min.x - 0.11f;
 
-        emeraldsSprite.GetComponent<Transform>().position = newEmeraldSpritePosition;
+        emeraldsSprite.GetComponent<Transform>().position = purchaseCurrencySpritePosition;
 
         if (unlockPowerCostInEmeralds <= (long)gameAndCharacterData.data5)
         {
@@ -2435,11 +2435,11 @@ public class MenuManager : MonoBehaviour
         {
             purchaseValueText3.GetComponent<TextMesh>().text = unlockPowerCostInEmeralds.ToString();
 
-            Bounds priceTextBounds = purchaseValueText3.GetComponent<Renderer>().bounds;
+            Bounds purchaseCurrencyValueBounds = purchaseValueText3.GetComponent<Renderer>().bounds;
 
             Vector3 purchaseCurrencySpritePosition = purchasePowerConfirmationEmerald.GetComponent<Transform>().position;
 
-            purchaseCurrencySpritePosition.x = priceTextBounds.min.x - 0.11f;
+            purchaseCurrencySpritePosition.x = purchaseCurrencyValueBounds.min.x - 0.11f;
 
             purchasePowerConfirmationEmerald.GetComponent<Transform>().position = purchaseCurrencySpritePosition;
 
